@@ -1,0 +1,21 @@
+namespace Terminus.Core.Effects.PropertyBased
+{
+	public class AddCard : OperationEffectBase
+	{
+		public override void Apply(Ability ability, Unit caster, Unit target, OperationEffectParams param, BattleProcessorResult result)
+		{
+			var cardOperation = CardFactory.CreateCard(param.AsString("card"), ability.CardLevel);
+		    // Unit cards go to the unit pile and all others to the support pile; the team's cards
+		    // are shuffled after each add.
+		    if (cardOperation.preset.Type == CardPresetType.Unit)
+		    {
+		        caster.team.AddUnitCard(cardOperation);
+		    }
+		    else
+		    {
+		        caster.team.AddSuppotCard(cardOperation);
+		    }
+			caster.team.ShuffleCards();
+		}
+	}
+}
