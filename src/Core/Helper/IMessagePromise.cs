@@ -1,0 +1,10 @@
+// ReSharper disable once CheckNamespace
+
+namespace Terminus.Core.Helper
+{
+    public interface IMessagePromise
+    {
+        bool IsReceived { get; }
+        void Reset();
+    }
+}
