@@ -15,18 +15,20 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-		static MethodInfo Message(Type type, string name)
+		// The method of that name without parameters, else (for SendMessage with a value) one with one parameter.
+		static MethodInfo Message(Type type, string name, bool withArg)
 		{
-			if (messages.TryGetValue((type, name), out var m)) return m;
+			if (messages.TryGetValue((type, name + withArg), out var m)) return m;
 			for (var t = type; m == null && t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethod);
-			return messages[(type, name)] = m;
+					.Where(x => x.Name == name && !x.IsGenericMethod && x.GetParameters().Length <= (withArg ? 1 : 0))
+					.OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
+			return messages[(type, name + withArg)] = m;
 		}
 
-		internal static void Send(Component c, string name, object arg)
+		internal static void Send(Component c, string name, object arg, bool withArg = false)
 		{
-			var m = Message(c.GetType(), name);
+			var m = Message(c.GetType(), name, withArg);
 			if (m == null) return;
 			try
 			{
@@ -37,7 +39,7 @@ namespace UnityEngine
 		}
 		internal static void Send(GameObject go, string name, object arg)
 		{
-			foreach (var c in go.components.ToArray()) if (!c.destroyed) Send(c, name, arg);
+			foreach (var c in go.components.ToArray()) if (!c.destroyed) Send(c, name, arg, true);
 		}
 
 		internal static void Awaken(Component c)
@@ -146,6 +148,8 @@ namespace UnityEngine
 			Time.ResetClock();
 			SceneManagement.SceneManager.ResetScenes();
 			PlayerPrefs.Load();
+			Purchasing.UnityPurchasing.ApprovePurchase = null;
+			Application.OpenedUrls.Clear();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 		static int nextId;
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal bool destroyPending;
-		[NonSerialized] readonly int instanceId = ++nextId;
+		[NonSerialized] int instanceId = ++nextId;
 		[NonSerialized] string objectName;
 
 		public virtual string name { get => objectName; set => objectName = value; }
@@ -57,6 +57,7 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (!IsNull(obj)) obj.DestroyNow(); }
 		internal virtual void DestroyNow() { destroyed = true; }
+		internal Object CloneShallow() { var o = (Object)MemberwiseClone(); o.instanceId = ++nextId; o.destroyed = o.destroyPending = false; return o; }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

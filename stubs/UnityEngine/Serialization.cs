@@ -104,9 +104,8 @@ namespace UnityEngine
 			var srcGo = (original as GameObject) ?? (original as Component)?.gameObject;
 			if (srcGo == null)
 			{
-				var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				var map0 = new Dictionary<object, object>();
-				CopyFields(original, copy, map0);
+				var copy = original.CloneShallow();
+				CopyFields(original, copy, new Dictionary<object, object>());
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
