@@ -16,12 +16,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => time;
-		public static float smoothDeltaTime => deltaTime;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time;
 		internal static void Advance()
 		{
 			frameCount++;
@@ -37,7 +32,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		static void Write(LogType type, string message, string stackTrace)
 		{
 			Console.WriteLine(type == LogType.Log ? message : $"[{type}] {message}");
@@ -55,26 +49,16 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
 		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void LogAssertion(object message) => Write(LogType.Assert, Text(message), Environment.StackTrace);
-		public static void Assert(bool condition) { if (!condition) LogAssertion("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
-		public static event Action quitting;
-		public static event Action<bool> focusChanged;
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
 			logMessageReceived?.Invoke(condition, stackTrace, type);
@@ -83,34 +67,17 @@ namespace UnityEngine
 
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine("OpenURL " + url); }
-		public static bool QuitRequested { get; private set; }
-		public static void Quit() => Quit(0);
-		public static void Quit(int exitCode) { QuitRequested = true; quitting?.Invoke(); PlayerPrefs.Save(); }
-		internal static void RaiseFocus(bool focus) => focusChanged?.Invoke(focus);
 
 		public static string identifier { get; set; } = "com.terminus.game";
-		public static string productName { get; set; } = "Terminus";
-		public static string companyName { get; set; } = "Terminus";
 		public static string version { get; set; } = "1.0.0";
-		public static string unityVersion => "2020.3.0f1";
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-		public static bool isPlaying => true;
-		public static bool isFocused => true;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		static string persistent;
 		public static string persistentDataPath
 		{
 			get { if (persistent == null) { persistent = Path.Combine(Path.GetTempPath(), "Terminus-PersistentData"); Directory.CreateDirectory(persistent); } return persistent; }
 			set => persistent = value;
 		}
-		public static string temporaryCachePath => Path.GetTempPath();
 	}
 
 	public static class PlayerPrefs
@@ -171,7 +138,6 @@ namespace UnityEngine
 			return Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == name).OrderBy(f => f).FirstOrDefault();
 		}
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static Object Load(string path) => Load(path, typeof(TextAsset));
 		public static Object Load(string path, Type type)
 		{
 			if (type == typeof(Sprite)) return Sprite.Blank(path);
@@ -179,21 +145,6 @@ namespace UnityEngine
 			var file = FindFile(path);
 			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 		}
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			var dir = Path.Combine(Root, path);
-			if (!Directory.Exists(dir) || !typeof(T).IsAssignableFrom(typeof(TextAsset))) return new T[0];
-			return Directory.GetFiles(dir).Select(f => (T)(Object)new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
-		}
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object
-		{
-			var r = new ResourceRequest { asset = Load<T>(path) };
-			r.Complete();
-			return r;
-		}
-		public static void UnloadAsset(Object asset) { }
-		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 	}
 
-	public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
 }
