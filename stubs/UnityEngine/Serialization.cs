@@ -9,6 +9,8 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
+	public interface ISerializationCallbackReceiver { void OnBeforeSerialize(); void OnAfterDeserialize(); }
+
 	internal static class SerializedFields
 	{
 		static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
@@ -39,7 +41,7 @@ namespace UnityEngine
 		}
 		static bool IsElement(Type t) =>
 			t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == engine && t.IsValueType
-			|| t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericTypeDefinition && !typeof(Delegate).IsAssignableFrom(t)
+			|| t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericTypeDefinition && !(t.Namespace ?? "").StartsWith("System") && !typeof(Delegate).IsAssignableFrom(t)
 			   && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Nullable<>)) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsAbstract;
 	}
 
@@ -47,6 +49,20 @@ namespace UnityEngine
 	{
 		sealed class Resolver : DefaultContractResolver
 		{
+			// Every serializable class is written field by field, whatever collection interface it has (as the engine does).
+			protected override JsonContract CreateContract(Type objectType)
+			{
+				var contract = objectType.IsArray || objectType.IsPrimitive || objectType == typeof(string) || objectType.IsEnum
+					|| objectType.IsGenericType && (objectType.GetGenericTypeDefinition() == typeof(List<>) || objectType.GetGenericTypeDefinition() == typeof(Nullable<>))
+					? base.CreateContract(objectType) : CreateObjectContract(objectType);
+				if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType))
+				{
+					contract.OnSerializingCallbacks.Add((o, c) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());
+					contract.OnDeserializedCallbacks.Add((o, c) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
+				}
+				return contract;
+			}
+
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType) =>
 				SerializedFields.Of(objectType).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)).Cast<MemberInfo>().ToList();
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
@@ -142,8 +158,10 @@ namespace UnityEngine
 
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
+			(from as ISerializationCallbackReceiver)?.OnBeforeSerialize();
 			foreach (var f in SerializedFields.Of(from.GetType()))
 				f.SetValue(to, CloneValue(f.GetValue(from), f.FieldType, map));
+			(to as ISerializationCallbackReceiver)?.OnAfterDeserialize();
 		}
 
 		static object CloneValue(object v, Type declared, Dictionary<object, object> map)
