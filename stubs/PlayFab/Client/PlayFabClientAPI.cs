@@ -23,11 +23,7 @@ namespace PlayFab
             Converters =
             {
                 new StringEnumConverter(),
-                new IsoDateTimeConverter
-                {
-                    DateTimeFormat = "yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'FFF'Z'",
-                    DateTimeStyles = System.Globalization.DateTimeStyles.AdjustToUniversal
-                }
+                new IsoDateTimeConverter {DateTimeStyles = System.Globalization.DateTimeStyles.AdjustToUniversal}
             }
         };
 
