@@ -229,12 +229,20 @@ namespace PlayFab.Server
             switch (api)
             {
                 case "LoginWithCustomID":
-                    return Login(request, p => p.CustomId == (string) request["CustomId"], p => p.CustomId = (string) request["CustomId"]);
+                {
+                    var id = Required(request, "CustomId");
+                    return Login(request, p => p.CustomId == id, p => p.CustomId = id);
+                }
                 case "LoginWithAndroidDeviceID":
-                    return Login(request, p => p.AndroidDeviceId == (string) request["AndroidDeviceId"],
-                        p => p.AndroidDeviceId = (string) request["AndroidDeviceId"]);
+                {
+                    var id = Required(request, "AndroidDeviceId");
+                    return Login(request, p => p.AndroidDeviceId == id, p => p.AndroidDeviceId = id);
+                }
                 case "LoginWithEmailAddress":
-                    return Login(request, p => p.Email != null && p.Email == (string) request["Email"] && p.Password == (string) request["Password"], null);
+                {
+                    var email = Required(request, "Email");
+                    return Login(request, p => p.Email == email && p.Password == (string) request["Password"], null);
+                }
             }
 
             var player = string.IsNullOrEmpty(ticket) ? null : _players.Find(p => p.SessionTicket == ticket);
@@ -296,6 +304,14 @@ namespace PlayFab.Server
                 default:
                     throw new ApiError("APINotEnabledForGameClientAccess", 1083, $"The API {api} is not served by the stand-in.", 404);
             }
+        }
+
+        private static string Required(JObject request, string name)
+        {
+            var value = (string) request[name];
+            if (string.IsNullOrEmpty(value))
+                throw new ApiError("InvalidParams", 1000, $"Invalid input parameters: {name} is required");
+            return value;
         }
 
         private LoginResult Login(JObject request, Predicate<PlayerRecord> match, Action<PlayerRecord> link)
