@@ -4,6 +4,11 @@ using System.IO;
 
 namespace UnityEngine
 {
+	// One frame: Time advances by FrameTime (times Time.timeScale); Start for behaviours not yet started, Update,
+	// coroutines, LateUpdate, WaitForEndOfFrame coroutines, then pending Destroy calls. Exceptions thrown by
+	// messages and coroutines are logged (Debug.LogException), as the engine does. PlayerPrefs changes are written
+	// to PlayerPrefsPath at once. For tests: Application.OpenedUrls lists the urls opened; the app store
+	// (UnityEngine.Purchasing) declines every purchase unless UnityPurchasing.ApprovePurchase says yes; Reset clears both.
 	public static class EngineHost
 	{
 		static string prefsPath;

@@ -103,12 +103,14 @@ namespace UnityEngine
 			foreach (var kv in Values) o[kv.Key] = kv.Value;
 			File.WriteAllText(path, o.ToString());
 		}
+		// Every change is written through to the file at once, so the file always holds what a restarted player would read.
+		static void Put(string key, JToken value) { Values[key] = value; Save(); }
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
-		public static void SetInt(string key, int value) => Values[key] = new JValue(value);
-		public static void SetFloat(string key, float value) => Values[key] = new JValue((double)value);
-		public static void SetString(string key, string value) => Values[key] = new JValue(value ?? "");
+		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void SetInt(string key, int value) => Put(key, new JValue(value));
+		public static void SetFloat(string key, float value) => Put(key, new JValue((double)value));
+		public static void SetString(string key, string value) => Put(key, new JValue(value ?? ""));
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Integer ? (int)v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Float ? (float)v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v.Type == JTokenType.String ? (string)v : defaultValue;
