@@ -34,15 +34,15 @@ namespace UnityEngine
 	{
 		static void Write(LogType type, string message, string stackTrace)
 		{
-			Console.WriteLine(type == LogType.Log ? message : $"[{type}] {message}");
+			Console.WriteLine(type == LogType.Log ? message : type == LogType.Exception ? $"[Exception] {message}\n{stackTrace}" : $"[{type}] {message}");
 			Application.RaiseLog(message, stackTrace, type);
 		}
 		static string Text(object message) => message?.ToString() ?? "Null";
-		public static void Log(object message) => Write(LogType.Log, Text(message), Environment.StackTrace);
+		public static void Log(object message) => Write(LogType.Log, Text(message), null);
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), Environment.StackTrace);
+		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), null);
 		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogError(object message) => Write(LogType.Error, Text(message), Environment.StackTrace);
+		public static void LogError(object message) => Write(LogType.Error, Text(message), null);
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Write(LogType.Exception, $"{exception.GetType().Name}: {exception.Message}", exception.StackTrace ?? "");
 		public static void LogException(Exception exception, Object context) => LogException(exception);
@@ -61,6 +61,8 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceivedThreaded;
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
+			if (logMessageReceived == null && logMessageReceivedThreaded == null) return;
+			stackTrace = stackTrace ?? Environment.StackTrace;
 			logMessageReceived?.Invoke(condition, stackTrace, type);
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
 		}
