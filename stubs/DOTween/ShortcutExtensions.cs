@@ -50,10 +50,10 @@ namespace DG.Tweening
 
         /// <summary>Turns each axis the short way to the end angles.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
-            To(() => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, AngleLerp, target);
+            To(() => target.rotation.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration, AngleLerp, target);
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration) =>
-            To(() => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration, AngleLerp, target);
+            To(() => target.localRotation.eulerAngles, v => target.localRotation = Quaternion.Euler(v), endValue, duration, AngleLerp, target);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             To(() => target.localScale, v => target.localScale = v, endValue, duration, Lerp, target);
