@@ -4,17 +4,12 @@ namespace Terminus.Game.Unity {
 	using System.Collections.Generic;
 	using DG.Tweening;
 	using Terminus.Core;
-	using Terminus.Core.Components;
 	using Terminus.Core.Effects;
 	using Terminus.Core.Helper;
 	using Terminus.Core.Helper.Extensions;
-	using Terminus.Data.Configs.Definitions;
 	using Terminus.Extensions;
-	using Terminus.Game.Battle.StateMachine;
 	using Terminus.Game.Battle.UI;
 	using Terminus.Game.Messages;
-	using Terminus.Game.Unity.Data;
-	using Terminus.Services;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
 	using UnityEngine.UI;
@@ -82,8 +77,8 @@ namespace Terminus.Game.Unity {
 		public void BeginRound() {
 		    UnitCardSelected.Call(null);
 		    SupportCardSelected.Call(null);
-			SetCanUseUnits(SceneManager.Match.unitCardCanUse);
-			SetCanUseSupport(SceneManager.Match.supportCardCanUse);
+			SetCanUseUnits(SceneManager.Match.unitCardCanUseCount > 0);
+			SetCanUseSupport(SceneManager.Match.supportCardCanUseCount > 0);
 			_done.interactable = true;
 		}
 
@@ -133,7 +128,7 @@ namespace Terminus.Game.Unity {
 		/// the bottom one.
 		/// </summary>
 		public void ShowTooltip(Unit unit) {
-		    var range = unit.Match.ground.Bounds;
+		    var range = unit.team.match.ground.Bounds;
 		    var tooltip = new Range<float>(range.Min.x, range.Max.x).Normalize(unit.pos.x) <= 0.5f ? _topTooltip : _bottomTooltip;
 		    ShowTooltip(tooltip);
 		    tooltip.Show(unit);
