@@ -1,0 +1,10 @@
+namespace Terminus.Core.Configs
+{
+	public enum Building
+	{
+		Alchemist,
+		Market,
+		Tavern,
+		Mine
+	}
+}

@@ -1,0 +1,11 @@
+namespace Terminus.Core.Configs
+{
+	public enum QuestGoal
+	{
+		None,
+		WinMission,
+		WinPvp,
+		OpenChest,
+		UpgradeCard
+	}
+}

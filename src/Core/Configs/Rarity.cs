@@ -1,0 +1,9 @@
+namespace Terminus.Core.Configs
+{
+	public enum Rarity
+	{
+		Common,
+		Epic,
+		Legendary
+	}
+}

@@ -1,0 +1,13 @@
+namespace Terminus.Core.Configs
+{
+	/// <summary>
+	/// The names are the "Type" strings of the server's trophies.
+	/// </summary>
+	public enum TrophyType
+	{
+		None,
+		Currency,
+		Card,
+		Chest
+	}
+}
