@@ -70,9 +70,9 @@ namespace Terminus.Core.UnitySerialization
 			proxyInstance.ExtraStrideLength = origin.ExtraStrideLength;
 			proxyInstance.Buttons = SerializationUtility.Convert(origin.Buttons, a => a);
 			proxyInstance.Abilities = SerializationUtility.Convert(origin.Abilities, a => a);
-			// Splits the Tiers map into matching key and value lists through out parameters,
+			// Splits the Tiers map into matching key and value lists through ref parameters,
 			// filling the proxy fields directly.
-			SerializationUtility.Convert(origin.Tiers, k => k, v => SerializationUtility.Convert(v, a => a), out proxyInstance.TiersKeys, out proxyInstance.TiersValues);
+			SerializationUtility.Convert(origin.Tiers, k => k, v => (ListProxyString)SerializationUtility.Convert(v, a => a), ref proxyInstance.TiersKeys, ref proxyInstance.TiersValues);
 			return proxyInstance;
 		}
 	}
