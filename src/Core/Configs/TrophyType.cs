@@ -5,9 +5,13 @@ namespace Terminus.Core.Configs
 	/// </summary>
 	public enum TrophyType
 	{
-		None,
-		Currency,
-		Card,
-		Chest
+		NONE,
+		GOLD,
+		FAME,
+		STRIX,
+		FLASK,
+		SUPPLIES,
+		EXP,
+		CARD
 	}
 }
