@@ -1,11 +1,12 @@
 namespace Terminus.Core.Configs
 {
+	/// <summary>
+	/// The names are the quest "Type" strings of the server.
+	/// </summary>
 	public enum QuestGoal
 	{
-		None,
-		WinMission,
-		WinPvp,
-		OpenChest,
-		UpgradeCard
+		PveVictory,
+		PvpVictory,
+		OpenChest
 	}
 }
