@@ -93,7 +93,7 @@ namespace Terminus.Game.Unity
 
         void OnEnable()
         {
-            SetValue(Value);
+            Value = Value;
         }
 
         protected override void SetValue(float value)
