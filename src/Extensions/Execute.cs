@@ -1,46 +1,40 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
 namespace Terminus.Extensions
 {
     /// <summary>
-    /// Runs coroutines and deferred actions on a hidden host object that lives across scenes.
+    /// Runs coroutines for code that has no MonoBehaviour of its own, on an object kept across
+    /// scenes.
     /// </summary>
     public static class Execute
     {
-        private sealed class Host : MonoBehaviour { }
-
-        private static Host _host;
-
-        private static Host Runner
+        private sealed class Runner : MonoBehaviour
         {
-            get
-            {
-                if (_host == null)
-                {
-                    var go = new GameObject("Execute");
-                    UnityEngine.Object.DontDestroyOnLoad(go);
-                    _host = go.AddComponent<Host>();
-                }
-                return _host;
-            }
         }
+
+        private static Runner _runner;
 
         public static Coroutine Coroutine(IEnumerator routine)
         {
-            return Runner.StartCoroutine(routine);
+            if (_runner == null)
+            {
+                var gameObject = new GameObject(nameof(Execute));
+                Object.DontDestroyOnLoad(gameObject);
+                _runner = gameObject.AddComponent<Runner>();
+            }
+            return _runner.StartCoroutine(routine);
         }
 
         /// <summary>
         /// Calls the action at the end of the current frame.
         /// </summary>
-        public static void OnEndOfFrame(Action action)
+        public static void OnEndOfFrame(System.Action action)
         {
             Coroutine(EndOfFrame(action));
         }
 
-        private static IEnumerator EndOfFrame(Action action)
+        private static IEnumerator EndOfFrame(System.Action action)
         {
             yield return new WaitForEndOfFrame();
             action.Call();

@@ -50,7 +50,7 @@ namespace Terminus.Tests.Battle
 			// Dealt at once when asked, for this one dispatch only.
 			h.hud.IsCardsDispatchImmediate = true;
 			h.hud.ShowGiven(new[] { Warrior }, new UnitCard[0], h.match.team1, () => events.Add("now"));
-			Assert.Equal("now", events.Last());
+			Assert.Equal(new[] { "now", "given" }, events.Skip(2));
 			Assert.False(h.hud.IsCardsDispatchImmediate);
 			h.hud.RemoveAllCards();
 			EngineHost.RunFrame();

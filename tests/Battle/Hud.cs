@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Terminus.Core;
 using Terminus.Core.Configs;
 using Terminus.Core.Helper;
+using Terminus.Game;
 using Terminus.Game.Battle.UI;
 using Terminus.Game.Camp.UI;
 using Terminus.Game.Unity;
@@ -29,6 +32,9 @@ namespace Terminus.Tests.Battle
 		public Hud()
 		{
 			EngineHost.Reset();
+			EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "terminus-battle-prefs.json");
+			PlayerPrefs.SetString("Cards", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Configs", "Cards.json")));
+			ConfigDataProvider.SetDataIsDirty();
 			match = new Match(new Ground(6, 3),
 				new Team(1, IntVector2.Right, Enumerable.Range(0, 3).Select(y => new IntVector2(0, y))),
 				new Team(2, -IntVector2.Right, Enumerable.Range(0, 3).Select(y => new IntVector2(5, y))));

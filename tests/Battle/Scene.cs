@@ -35,7 +35,9 @@ namespace Terminus.Tests.Battle
 
 		public static void Click(this Button button) => button.OnPointerClick(Pointer);
 
-		public static float Alpha(this Component c) => c.GetComponent<CanvasGroup>()?.alpha ?? 1f;
+		public static float Alpha(this GameObject go) => go.GetComponent<CanvasGroup>()?.alpha ?? 1f;
+
+		public static float Alpha(this Component c) => c.gameObject.Alpha();
 
 		public static bool Visible(this GameObject go) => go.activeInHierarchy && go.GetComponent<CanvasGroup>()?.alpha != 0f;
 	}

@@ -49,7 +49,8 @@ namespace Terminus.Tests.Battle
 			var c = new Clock(true);
 			Assert.Equal(new[] { false, false, true }, c.Shown(0));
 			c.clock.ActivateRune(Rune.Second);
-			Assert.Equal((new[] { true, true, false }, new[] { false, false, true }), (c.Shown(1), c.Shown(0)));
+			Assert.Equal(new[] { true, true, false }, c.Shown(1));
+			Assert.Equal(new[] { false, false, true }, c.Shown(0));
 			c.clock.DeActivateRune(Rune.Second);
 			Assert.Equal(new[] { false, false, true }, c.Shown(1));
 

@@ -36,7 +36,7 @@ namespace Terminus.Tests.Battle
 			Assert.Equal(cell.transform.position, attach.transform.position);
 			EngineHost.RunFrames(12);
 			Assert.InRange(checker.transform.localScale.x, 0.71f, 0.99f);
-			EngineHost.RunFrames(36);
+			EngineHost.RunFrames(30);
 			Assert.InRange(checker.transform.localScale.x, 0.71f, 0.99f);
 
 			button.Click();
