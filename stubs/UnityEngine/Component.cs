@@ -30,7 +30,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 		public T GetComponentInParent<T>(bool includeInactive) => go.GetComponentInParent<T>(includeInactive);
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 
 		internal override void DestroyNow() => Engine.DestroyComponent(this, true);
 	}
@@ -68,12 +67,6 @@ namespace UnityEngine
 			Engine.Step(co);
 			return co;
 		}
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(IEnumerator routine)
 		{
@@ -83,30 +76,5 @@ namespace UnityEngine
 		{
 			foreach (var co in Engine.Coroutines) if (co.owner == this) co.done = true;
 		}
-
-		public void Invoke(string methodName, float time) => StartCoroutine(InvokeRoutine(methodName, time, -1f));
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(InvokeRoutine(methodName, time, repeatRate));
-		public void CancelInvoke() { foreach (var co in Engine.Coroutines) if (co.owner == this && co.routine is InvokeEnumerator) co.done = true; }
-		public void CancelInvoke(string methodName) { foreach (var co in Engine.Coroutines) if (co.owner == this && co.routine is InvokeEnumerator ie && ie.method == methodName) co.done = true; }
-		public bool IsInvoking(string methodName) => Engine.Coroutines.Exists(co => !co.done && co.owner == this && co.routine is InvokeEnumerator ie && ie.method == methodName);
-		IEnumerator InvokeRoutine(string methodName, float time, float repeat) => new InvokeEnumerator(this, methodName, time, repeat);
-
-		sealed class InvokeEnumerator : IEnumerator
-		{
-			readonly MonoBehaviour owner; internal readonly string method; readonly float repeat; float next; bool first = true;
-			public InvokeEnumerator(MonoBehaviour owner, string method, float time, float repeat) { this.owner = owner; this.method = method; this.repeat = repeat; next = time; }
-			public object Current { get; private set; }
-			public bool MoveNext()
-			{
-				if (first) { first = false; Current = new WaitForSeconds(next); return true; }
-				Engine.Send(owner, method, null);
-				if (repeat < 0) return false;
-				Current = new WaitForSeconds(repeat);
-				return true;
-			}
-			public void Reset() { }
-		}
-
-		public static void print(object message) => Debug.Log(message);
 	}
 }

@@ -15,36 +15,29 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-		// The method of that name without parameters, else (for SendMessage with a value) one with one parameter.
-		static MethodInfo Message(Type type, string name, bool withArg)
+		// The engine's messages: the most derived method of that name without parameters, whatever its access.
+		static MethodInfo Message(Type type, string name)
 		{
-			if (messages.TryGetValue((type, name + withArg), out var m)) return m;
+			if (messages.TryGetValue((type, name), out var m)) return m;
 			for (var t = type; m == null && t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
-				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(x => x.Name == name && !x.IsGenericMethod && x.GetParameters().Length <= (withArg ? 1 : 0))
-					.OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
-			return messages[(type, name + withArg)] = m;
+				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			return messages[(type, name)] = m;
 		}
 
-		internal static void Send(Component c, string name, object arg, bool withArg = false)
+		internal static void Send(Component c, string name)
 		{
-			var m = Message(c.GetType(), name, withArg);
+			var m = Message(c.GetType(), name);
 			if (m == null) return;
 			try
 			{
-				var result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+				var result = m.Invoke(c, null);
 				if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException, c); }
 		}
-		internal static void Send(GameObject go, string name, object arg)
-		{
-			foreach (var c in go.components.ToArray()) if (!c.destroyed) Send(c, name, arg, true);
-		}
-
 		internal static void Awaken(Component c)
 		{
-			if (!c.awoken) { c.awoken = true; Send(c, "Awake", null); }
+			if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
 			if (!c.destroyed && c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy) SetLive(b, true);
 		}
 
@@ -53,7 +46,7 @@ namespace UnityEngine
 			if (b.live == value) return;
 			b.live = value;
 			if (!value && b is MonoBehaviour mb && !mb.gameObject.activeInHierarchy) mb.StopAllCoroutines();
-			Send(b, value ? "OnEnable" : "OnDisable", null);
+			Send(b, value ? "OnEnable" : "OnDisable");
 		}
 
 		internal static void HierarchyActivityChanged(GameObject go, bool nowActive)
@@ -73,7 +66,7 @@ namespace UnityEngine
 			if (c is Transform && detach) { c.gameObject.DestroyNow(); return; }
 			if (c is Behaviour b) SetLive(b, false);
 			if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-			if (c.awoken) Send(c, "OnDestroy", null);
+			if (c.awoken) Send(c, "OnDestroy");
 			c.destroyed = true;
 			if (detach) c.gameObject.components.Remove(c);
 		}
@@ -85,12 +78,12 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			foreach (var b in LiveBehaviours())
-				if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start", null); }
+				if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
 			foreach (var b in LiveBehaviours())
-				if (b.started && b.isActiveAndEnabled) Send(b, "Update", null);
+				if (b.started && b.isActiveAndEnabled) Send(b, "Update");
 			RunCoroutines(false);
 			foreach (var b in LiveBehaviours())
-				if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate", null);
+				if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
 			RunCoroutines(true);
 			foreach (var d in DelayedDestroy.Where(d => d.time <= Time.time).ToArray()) { DelayedDestroy.Remove(d); PendingDestroy.Add(d.obj); }
 			while (PendingDestroy.Count > 0)

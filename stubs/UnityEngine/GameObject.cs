@@ -30,8 +30,6 @@ namespace UnityEngine
 		public Transform transform => transformRef;
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public Scene scene => sceneRef;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transformRef?.parent == null || transformRef.parent.gameObject.activeInHierarchy);
@@ -82,7 +80,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
 		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
@@ -131,11 +128,7 @@ namespace UnityEngine
 			if (name.Contains("/")) return null;
 			return Engine.Objects.FirstOrDefault(go => !go.destroyed && go.activeInHierarchy && go.name == name);
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects.Where(go => !go.destroyed && go.activeInHierarchy && go.tag == tag).ToArray();
 
-		public void SendMessage(string methodName, object value = null) => Engine.Send(this, methodName, value);
 
 		internal override void DestroyNow()
 		{

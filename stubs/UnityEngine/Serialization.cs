@@ -146,7 +146,7 @@ namespace UnityEngine
 				go.Attach(copy);
 				map[c] = copy;
 			}
-			go.tag = src.tag; go.layer = src.layer;
+			go.tag = src.tag;
 			if (!src.activeSelf) go.SetActive(false);
 			foreach (Transform child in src.transform)
 			{
