@@ -131,6 +131,9 @@ namespace UnityEngine
 				return;
 			}
 			co.done = true;
+			// Coroutines waiting for this one go on at once, in the same frame.
+			foreach (var waiter in Coroutines.ToArray())
+				if (waiter.waitOn == co && !waiter.done && waiter.owner != null && waiter.owner.gameObject.activeInHierarchy) Step(waiter);
 		}
 
 		internal static void Reset()
