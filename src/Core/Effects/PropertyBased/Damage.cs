@@ -114,7 +114,7 @@ namespace Terminus.Core.Effects.PropertyBased
             if (target.isHero)
             {
                 damage = Math.Max(1, damage + caster.brutal);
-                damage = Math.Max(1, damage - caster.сaution);
+                damage = Math.Max(1, damage - caster.caution);
 
             }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Terminus.Core.Helper;
 using Terminus.Extensions;
 using UnityEngine;
 

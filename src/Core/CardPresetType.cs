@@ -1,0 +1,9 @@
+namespace Terminus.Core
+{
+	public enum CardPresetType
+	{
+		Unit,
+		Support,
+		Action
+	}
+}

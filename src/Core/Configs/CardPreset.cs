@@ -1,0 +1,13 @@
+namespace Terminus.Core.Configs
+{
+	public sealed class CardPreset
+	{
+		public CardPresetType Type { get; set; }
+		public bool IsHero { get; set; }
+		public string TechName { get; set; }
+		public string Visual { get; set; }
+		public string Ability { get; set; }
+		public string[] Awaken { get; set; }
+		public string[] Tags { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Terminus.Core.Helper
+{
+    public enum IntRoundingPolicy
+    {
+        None,
+        Round,
+        Floor,
+        Ceiling
+    }
+}
