@@ -262,7 +262,7 @@ namespace Terminus.Core.Helper.Extensions
 			(
 				Math.Abs ( maxTo ) +
 				Math.Abs ( minFrom ) *
-				Math.Sign ( maxTo ).CompareTo ( Math.Sign ( minFrom ) )
+				( Math.Sign ( maxTo ) == Math.Sign ( minFrom ) ? -1 : 1 )
 			);
 		}
 
