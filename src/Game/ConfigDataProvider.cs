@@ -1,46 +1,166 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 using Terminus.Core;
 using Terminus.Core.Configs;
+using Terminus.Extensions;
 using UnityEngine;
 
 namespace Terminus.Game
 {
 	/// <summary>
-	/// Serves the configs cached in PlayerPrefs under their title-data keys.
+	/// Serves the game's configs. Each is parsed from the text that PlayFabLogic caches in
+	/// PlayerPrefs under its title-data key or, where the cache has none, from the file shipped
+	/// as Resources/Configs/&lt;key&gt;.
 	/// </summary>
 	public static class ConfigDataProvider
 	{
-		static Dictionary<string, CardPreset> _cards;
-		static Dictionary<string, ClassPreset> _classes;
-		static Dictionary<string, Ability> _abilities;
+		public const string GeneralKey = "General";
+		public const string GameStartKey = "GameStart";
+		public const string LeaguesKey = "Leagues";
+		public const string MissionsKey = "Missions";
+		public const string MissionsSequenceKey = "MissionsSequence";
+		public const string QuestsKey = "Quests";
+		public const string PvpTiersKey = "PvpTiers";
+		public const string CardsKey = "Cards";
+		public const string ClassesKey = "Classes";
+		public const string AbilitiesKey = "Abilities";
 
+		private static bool _isDirty = true;
+		private static bool _useCache = true;
+		private static GeneralConfigData _general;
+		private static GameStartData _gameStart;
+		private static LeagueConfigData[] _leagues;
+		private static Dictionary<string, MissionData> _missions;
+		private static MissionsSequenceData _missionsSequence;
+		private static QuestsConfigData _quests;
+		private static PvpTierConfigData[] _pvpTiers;
+		private static Dictionary<string, CardPreset> _cards;
+		private static Dictionary<string, ClassPreset> _classes;
+		private static Dictionary<string, Ability> _abilities;
+
+		public static GeneralConfigData General => Loaded(ref _general);
+		public static GameStartData GameStart => Loaded(ref _gameStart);
+		public static QuestsConfigData Quests => Loaded(ref _quests);
+		public static PvpTierConfigData[] PvpTiers => Loaded(ref _pvpTiers);
+
+		/// <summary>
+		/// The cached texts changed: every config is parsed again on the next load or read.
+		/// </summary>
 		public static void SetDataIsDirty()
 		{
-			_cards = null;
-			_classes = null;
-			_abilities = null;
+			_isDirty = true;
 		}
 
-		static Dictionary<string, T> Load<T>(string key, System.Func<T, string> id)
+		/// <summary>
+		/// Parses every config if they are dirty; needCachePatch lets the PlayerPrefs cache
+		/// override the shipped files.
+		/// </summary>
+		public static IEnumerator LoadAllConfigDataCoroutine(bool needCachePatch)
 		{
-			var text = PlayerPrefs.GetString(key);
-			var list = string.IsNullOrEmpty(text) ? new List<T>() : JsonConvert.DeserializeObject<List<T>>(text);
-			return list.ToDictionary(id);
+			_useCache = needCachePatch;
+			if (_isDirty)
+			{
+				LoadAll();
+			}
+			yield break;
 		}
 
-		static T Find<T>(ref Dictionary<string, T> cache, string key, System.Func<T, string> id, string name) where T : class
+		public static LeagueConfigData GetLeague(int league)
 		{
-			if (cache == null)
-				cache = Load(key, id);
-			return name != null && cache.TryGetValue(name, out var value) ? value : null;
+			return Loaded(ref _leagues).FirstOrDefault(l => l.League == league);
 		}
 
-		public static CardPreset GetCardPreset(string techName) => Find(ref _cards, "Cards", c => c.TechName, techName);
+		public static MissionData GetMissionData(string missionId)
+		{
+			return Loaded(ref _missions).TryGetValue(missionId, out var mission) ? mission : null;
+		}
 
-		public static ClassPreset GetClassPreset(string id) => Find(ref _classes, "Classes", c => c.Id, id);
+		public static MissionsSequenceData GetMissionsSequenceData()
+		{
+			return Loaded(ref _missionsSequence);
+		}
 
-		public static Ability GetAbility(string id) => Find(ref _abilities, "Abilities", a => a.Id, id);
+		public static int GetMissionSuppliesPrice(string missionId, MissionDifficulty difficulty)
+		{
+			return GetMissionData(missionId).GetStageData(difficulty).Cost;
+		}
+
+		public static string GetComicsSceneName(int? comics)
+		{
+			return string.Format(General.ComicsSceneNameFormat, comics);
+		}
+
+		private static T Find<T>(Dictionary<string, T> configs, string id) where T : class
+		{
+			return id != null && configs.TryGetValue(id, out var config) ? config : null;
+		}
+
+		public static CardPreset GetCardPreset(string techName)
+		{
+			return Find(Loaded(ref _cards), techName);
+		}
+
+		public static ClassPreset GetClassPreset(string id)
+		{
+			return Find(Loaded(ref _classes), id);
+		}
+
+		/// <summary>
+		/// The configured ability itself, shared: AbilityManager hands out clones of it.
+		/// </summary>
+		public static Ability GetAbility(string id)
+		{
+			return Find(Loaded(ref _abilities), id);
+		}
+
+		private static T Find<T>(Dictionary<string, T> configs, string id) where T : class
+		{
+			return id != null && configs.TryGetValue(id, out var config) ? config : null;
+		}
+
+		private static T Loaded<T>(ref T config)
+		{
+			if (_isDirty)
+			{
+				LoadAll();
+			}
+			return config;
+		}
+
+		private static void LoadAll()
+		{
+			_isDirty = false;
+			_general = Parse<GeneralConfigData>(GeneralKey);
+			_gameStart = Parse<GameStartData>(GameStartKey);
+			_leagues = Parse<LeagueConfigData[]>(LeaguesKey) ?? new LeagueConfigData[0];
+			_missions = ParseAll<MissionData>(MissionsKey, m => m.Id);
+			_missionsSequence = Parse<MissionsSequenceData>(MissionsSequenceKey);
+			_quests = Parse<QuestsConfigData>(QuestsKey);
+			_pvpTiers = Parse<PvpTierConfigData[]>(PvpTiersKey);
+			_cards = ParseAll<CardPreset>(CardsKey, c => c.TechName);
+			_classes = ParseAll<ClassPreset>(ClassesKey, c => c.Id);
+			_abilities = ParseAll<Ability>(AbilitiesKey, a => a.Id);
+		}
+
+		private static Dictionary<string, T> ParseAll<T>(string key, System.Func<T, string> id)
+		{
+			return (Parse<T[]>(key) ?? new T[0]).ToDictionary(id);
+		}
+
+		private static T Parse<T>(string key)
+		{
+			var text = _useCache ? PlayerPrefs.GetString(key) : null;
+			if (text.IsNullOrEmpty())
+			{
+				text = Resources.Load<TextAsset>("Configs/" + key)?.text;
+			}
+			if (text.IsNullOrEmpty())
+			{
+				Debug.LogError($"[ConfigDataProvider] no config for key {key}");
+				return default(T);
+			}
+			return Utility.JsonUtility.Parse<T>(text);
+		}
 	}
 }
