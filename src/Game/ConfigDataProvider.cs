@@ -114,11 +114,6 @@ namespace Terminus.Game
 			return Find(Loaded(ref _abilities), id);
 		}
 
-		private static T Find<T>(Dictionary<string, T> configs, string id) where T : class
-		{
-			return id != null && configs.TryGetValue(id, out var config) ? config : null;
-		}
-
 		private static T Loaded<T>(ref T config)
 		{
 			if (_isDirty)
