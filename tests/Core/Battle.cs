@@ -12,7 +12,7 @@ namespace Terminus.Tests.Core
 {
 	/// <summary>
 	/// A match on a 6x3 ground: team 1 starts in column 0 facing right, team 2 in column 5 facing left.
-	/// Configs come from the shipped data files through ConfigDataProvider.
+	/// Cards, classes and abilities come from the shipped config files through ConfigDataProvider.
 	/// </summary>
 	public class Battle
 	{
@@ -23,8 +23,9 @@ namespace Terminus.Tests.Core
 
 		public Battle()
 		{
-			foreach (var key in new[] { "Cards", "Classes", "Abilities" })
-				PlayerPrefs.SetString(key, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Configs", key + ".json")));
+			// no cached configs: ConfigDataProvider reads the shipped files
+			EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "terminus-core-tests-prefs.json");
+			PlayerPrefs.DeleteAll();
 			ConfigDataProvider.SetDataIsDirty();
 			match = new Match(new Ground(6, 3),
 				new Team(1, IntVector2.Right, Column(0)),
