@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Terminus.Core;
 using Terminus.Core.Configs;
 using Terminus.Extensions;
 using UnityEngine;
@@ -21,6 +22,9 @@ namespace Terminus.Game
 		public const string MissionsSequenceKey = "MissionsSequence";
 		public const string QuestsKey = "Quests";
 		public const string PvpTiersKey = "PvpTiers";
+		public const string CardsKey = "Cards";
+		public const string ClassesKey = "Classes";
+		public const string AbilitiesKey = "Abilities";
 
 		private static bool _isDirty = true;
 		private static bool _useCache = true;
@@ -31,6 +35,9 @@ namespace Terminus.Game
 		private static MissionsSequenceData _missionsSequence;
 		private static QuestsConfigData _quests;
 		private static PvpTierConfigData[] _pvpTiers;
+		private static Dictionary<string, CardPreset> _cards;
+		private static Dictionary<string, ClassPreset> _classes;
+		private static Dictionary<string, Ability> _abilities;
 
 		public static GeneralConfigData General => Loaded(ref _general);
 		public static GameStartData GameStart => Loaded(ref _gameStart);
@@ -89,6 +96,24 @@ namespace Terminus.Game
 			return id != null && configs.TryGetValue(id, out var config) ? config : null;
 		}
 
+		public static CardPreset GetCardPreset(string techName)
+		{
+			return Find(Loaded(ref _cards), techName);
+		}
+
+		public static ClassPreset GetClassPreset(string id)
+		{
+			return Find(Loaded(ref _classes), id);
+		}
+
+		/// <summary>
+		/// The configured ability itself, shared: AbilityManager hands out clones of it.
+		/// </summary>
+		public static Ability GetAbility(string id)
+		{
+			return Find(Loaded(ref _abilities), id);
+		}
+
 		private static T Loaded<T>(ref T config)
 		{
 			if (_isDirty)
@@ -108,6 +133,9 @@ namespace Terminus.Game
 			_missionsSequence = Parse<MissionsSequenceData>(MissionsSequenceKey);
 			_quests = Parse<QuestsConfigData>(QuestsKey);
 			_pvpTiers = Parse<PvpTierConfigData[]>(PvpTiersKey);
+			_cards = ParseAll<CardPreset>(CardsKey, c => c.TechName);
+			_classes = ParseAll<ClassPreset>(ClassesKey, c => c.Id);
+			_abilities = ParseAll<Ability>(AbilitiesKey, a => a.Id);
 		}
 
 		private static Dictionary<string, T> ParseAll<T>(string key, System.Func<T, string> id)
