@@ -96,6 +96,11 @@ namespace Terminus.Game
 			return id != null && configs.TryGetValue(id, out var config) ? config : null;
 		}
 
+		public static bool IsUnit(string techName)
+		{
+			return GetCardPreset(techName)?.Type == CardPresetType.Unit;
+		}
+
 		public static CardPreset GetCardPreset(string techName)
 		{
 			return Find(Loaded(ref _cards), techName);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -33,7 +32,7 @@ namespace Terminus.Tests.Battle
 		{
 			EngineHost.Reset();
 			EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "terminus-battle-prefs.json");
-			PlayerPrefs.SetString("Cards", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Configs", "Cards.json")));
+			PlayerPrefs.DeleteAll();
 			ConfigDataProvider.SetDataIsDirty();
 			match = new Match(new Ground(6, 3),
 				new Team(1, IntVector2.Right, Enumerable.Range(0, 3).Select(y => new IntVector2(0, y))),
