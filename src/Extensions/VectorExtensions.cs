@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Terminus.Extensions
+{
+    public static class VectorExtensions
+    {
+        public static Vector3 GetVector3(this Vector2 vector, float z)
+        {
+            return new Vector3(vector.x, vector.y, z);
+        }
+
+        public static Vector3 WithZ(this Vector3 vector, float z)
+        {
+            return new Vector3(vector.x, vector.y, z);
+        }
+    }
+}
