@@ -14,7 +14,7 @@ namespace Terminus.Extensions
         /// term that fails to parse stays null through the division.
         /// </summary>
         public static float? AuthorTextLetterPrintDelay => GetFloat("LocalizableArgs/AuthorTextLetterPrintDelay") / 1000;
-        public static float? AuthorTextSentencePrintDelay => GetFloat("LocalizableArgs/AuthorTextLetterPrintDelay") / 1000;
+        public static float? AuthorTextSentencePrintDelay => GetFloat("LocalizableArgs/AuthorTextSentencePrintDelay") / 1000;
         public static float? ConversationLetterPrintDelay => GetFloat("LocalizableArgs/ConversationLetterPrintDelay") / 1000;
         public static float? ChapterSwicthLetterPrintDelay => GetFloat("LocalizableArgs/ChapterSwicthLetterPrintDelay") / 1000;
         /// <summary>

@@ -170,7 +170,7 @@ namespace Terminus.Utility
             // The instance is detached from the game object first so the runtime manager's own
             // per-frame tracking does not overwrite the replaced depth.
             FMODUnity.RuntimeManager.DetachInstanceFromGameObject(_instance);
-            FMOD.ATTRIBUTES_3D attributes = FMODUnity.RuntimeUtils.To3DAttributes(transform);
+            global::FMOD.ATTRIBUTES_3D attributes = FMODUnity.RuntimeUtils.To3DAttributes(transform);
             // Only z is replaced; x and y follow the object. With the object at (3, 2, 0) and
             // Depth 5, the sound plays at (3, 2, 5).
             attributes.position.z = Depth;

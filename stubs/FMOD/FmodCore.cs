@@ -1,0 +1,25 @@
+// Stand-in for the FMOD low-level C# wrapper (namespace FMOD): the result codes and 3D attribute types.
+namespace FMOD
+{
+    public enum RESULT
+    {
+        OK,
+        ERR_INVALID_HANDLE,
+        ERR_EVENT_NOTFOUND,
+    }
+
+    public struct VECTOR
+    {
+        public float x;
+        public float y;
+        public float z;
+    }
+
+    public struct ATTRIBUTES_3D
+    {
+        public VECTOR position;
+        public VECTOR velocity;
+        public VECTOR forward;
+        public VECTOR up;
+    }
+}
