@@ -45,7 +45,10 @@ namespace Terminus.Extensions
             return parent != null ? parent.gameObject : null;
         }
 
-        public static Transform GetParent<T>(this T component) where T : Component
+        /// <summary>
+        /// The parent of a T, for calls that name the type; calls without it get the parent GameObject.
+        /// </summary>
+        public static Transform GetParent<T>(this Component component) where T : Component
         {
             return component.transform.parent;
         }

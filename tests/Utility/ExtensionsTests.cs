@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Terminus.Extensions;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Terminus.Tests.Utility
+{
+	public class ExtensionsTests
+	{
+		[Fact]
+		public void CollectionHelpersLookUpStepAndRemove()
+		{
+			var list = new List<string> {"a", "b", "c"};
+			Assert.Equal(("c", "x", "x", "x"), (list.GetValueOrDefault(2), list.GetValueOrDefault(3, "x"), list.GetValueOrDefault((int?) null, "x"), ((List<string>) null).GetValueOrDefault(0, "x")));
+			Assert.Equal(5, new Dictionary<string, int> {{"gold", 5}}.GetValueOrDefault("gold"));
+			Assert.Equal(("a", "c", null), (list.GetNextLooped("c"), list.GetPrevLooped("a"), list.GetNextLooped("z")));
+
+			var ring = new LinkedList<string>(list);
+			Assert.Equal(("b", "b", "a"), (ring.Last.GetLooped(2).Value, ring.First.GetLooped(-2).Value, ring.First.GetLooped(0).Value));
+
+			var twin = new string('a', 1);
+			Assert.Equal(new[] {"b", "c", twin}, list.Append(twin).Except(list[0]));
+
+			var stack = new Stack<int>(new[] {1, 2, 3});
+			Assert.Equal(new[] {3, 2}, stack.PopTo(1).ToArray());
+			var queue = new Queue<int>(new[] {1, 2, 3});
+			Assert.Equal(new[] {1, 2}, queue.DequeueTo(2).ToArray());
+			Assert.Equal(new[] {3}, queue);
+
+			var seen = new List<int>();
+			new[] {1, 2, 3}.ForEachSafe(i =>
+			{
+				if (i == 2) throw new InvalidOperationException();
+				seen.Add(i);
+			});
+			Assert.Equal(new[] {1, 3}, seen);
+		}
+
+		[Fact]
+		public void ObjectHelpersFollowTheEnginesLifetime()
+		{
+			EngineHost.Reset();
+			var card = Scene.Add<CanvasGroup>("card");
+			var parent = new GameObject("hand");
+			card.SetParent(parent.transform);
+			Assert.Same(parent, card.GetParent());
+			Assert.Same(card, card.SetActive(false));
+			Assert.False(card.gameObject.activeSelf);
+			Assert.Same(card, card.GetOrAddComponent<CanvasGroup>());
+			Assert.False(card.IsDestroyed());
+
+			card.gameObject.Destroy();
+			EngineHost.RunFrame();
+			Assert.True(card.IsDestroyed());
+			Assert.False(((CanvasGroup) null).IsDestroyed());
+		}
+
+		[Fact]
+		public void ShowAndHideFadeTheObjectAndHideImmediateLeavesItActive()
+		{
+			EngineHost.Reset();
+			var panel = new GameObject("panel");
+			Assert.Same(panel, panel.HideImmediate());
+			Assert.True(panel.activeSelf);
+			var group = panel.GetComponent<CanvasGroup>();
+			Assert.Equal((0f, false), (group.alpha, group.interactable));
+
+			var shown = false;
+			panel.Show(() => shown = true);
+			EngineHost.RunFrames(30);
+			Assert.Equal((1f, true, true), (group.alpha, group.interactable, shown));
+
+			var hidden = false;
+			panel.Hide(() => hidden = true, true);
+			EngineHost.RunFrames(5);
+			panel.Show();
+			EngineHost.RunFrames(30);
+			Assert.Equal((1f, true, false), (group.alpha, panel.activeSelf, hidden));
+
+			panel.Hide(() => hidden = true, true);
+			EngineHost.RunFrames(30);
+			Assert.Equal((0f, false, true), (group.alpha, panel.activeSelf, hidden));
+		}
+
+		[Fact]
+		public void ValueHelpersMaskColourAndFlags()
+		{
+			Assert.Equal(new Color(1, 0, 0, 0.5f), Color.red.WithAlpha(0.5f));
+			Assert.Equal(new Color(0.2f, 1, 0, 1), new Color(0.2f, 3, -1, 2).Clamp01());
+			Assert.True(6.IsSet(3) && 6.NotSet(1) && 6.NotSet(0));
+			Assert.Equal((7, 4), (6.Set(1), 6.Clear(2)));
+			Assert.Equal(HideFlags.DontSave, HideFlags.None.Set(HideFlags.DontSave, true));
+			Assert.Equal(EventModifiers.Shift, (EventModifiers.Shift | EventModifiers.Control).Clear(EventModifiers.Control));
+
+			var calls = 0;
+			Action add = () => calls++;
+			Action all = null;
+			all = all.CombineAction(add).CombineAction(add);
+			all();
+			Assert.Equal(1, calls);
+			Assert.Null(all.RemoveAction(add));
+			Assert.Equal(9, ((Func<int>) null).Call(9));
+		}
+
+		[Fact]
+		public void EventTriggerHelpersAddToOneEntryAndClearIt()
+		{
+			EngineHost.Reset();
+			var trigger = Scene.Add<EventTrigger>("card");
+			var calls = 0;
+			trigger.On(EventTriggerType.PointerClick, e => calls++);
+			trigger.On(EventTriggerType.PointerClick, e => calls += 10);
+			trigger.On(EventTriggerType.PointerDown, e => calls += 100);
+			Assert.Equal(2, trigger.triggers.Count);
+			trigger.triggers[0].callback.Invoke(null);
+			Assert.Equal(11, calls);
+			trigger.Clear(EventTriggerType.PointerClick);
+			Assert.Equal(EventTriggerType.PointerDown, trigger.triggers.Single().eventID);
+		}
+	}
+}
