@@ -6,6 +6,7 @@ using Terminus.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using Scenes = UnityEngine.SceneManagement.SceneManager;
 
 namespace Terminus.Tests.Utility
 {
@@ -80,18 +81,18 @@ namespace Terminus.Tests.Utility
 		public void RenderOnlyInActiveSceneTurnsRenderersOffInOtherScenes()
 		{
 			EngineHost.Reset();
-			var first = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
+			var first = Scenes.GetActiveScene();
 			var renderer = Scene.Add<SpriteRenderer>("prop");
 			renderer.gameObject.AddComponent<Animator>();
 			var behaviour = renderer.gameObject.AddComponent<RenderOnlyInActiveSceneBehaviour>();
-			UnityEngine.SceneManagement.SceneManager.LoadScene("second", UnityEngine.SceneManagement.LoadSceneMode.Additive);
-			var second = UnityEngine.SceneManagement.SceneManager.GetSceneByName("second");
+			Scenes.LoadScene("second", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+			var second = Scenes.GetSceneByName("second");
 
-			UnityEngine.SceneManagement.SceneManager.SetActiveScene(second);
+			Scenes.SetActiveScene(second);
 			Assert.False(renderer.enabled);
 			Assert.False(renderer.GetComponent<Animator>().enabled);
 
-			UnityEngine.SceneManagement.SceneManager.SetActiveScene(first);
+			Scenes.SetActiveScene(first);
 			Assert.True(renderer.enabled);
 			Assert.True(renderer.GetComponent<Animator>().enabled);
 		}

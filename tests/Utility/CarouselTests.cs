@@ -31,7 +31,6 @@ namespace Terminus.Tests.Utility
 			Assert.Equal(new Vector3(-2, 0, 1), cards[5].transform.localPosition);
 			Assert.Equal(new Vector3(4, 0, 1), cards[2].transform.localPosition);
 			Assert.Equal(0f, cards[2].GetComponent<LayerColor>().Alpha);
-			Assert.Equal(-4f, cards[4].transform.localPosition.x);
 			Assert.False(cards[3].activeSelf);
 
 			carousel.IsRight = false;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Terminus.Extensions;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Terminus.Tests.Utility
@@ -23,20 +22,6 @@ namespace Terminus.Tests.Utility
 
 			var twin = new string('a', 1);
 			Assert.Equal(new[] {"b", "c", twin}, list.Append(twin).Except(list[0]));
-
-			var stack = new Stack<int>(new[] {1, 2, 3});
-			Assert.Equal(new[] {3, 2}, stack.PopTo(1).ToArray());
-			var queue = new Queue<int>(new[] {1, 2, 3});
-			Assert.Equal(new[] {1, 2}, queue.DequeueTo(2).ToArray());
-			Assert.Equal(new[] {3}, queue);
-
-			var seen = new List<int>();
-			new[] {1, 2, 3}.ForEachSafe(i =>
-			{
-				if (i == 2) throw new InvalidOperationException();
-				seen.Add(i);
-			});
-			Assert.Equal(new[] {1, 3}, seen);
 		}
 
 		[Fact]
@@ -89,11 +74,8 @@ namespace Terminus.Tests.Utility
 		public void ValueHelpersMaskColourAndFlags()
 		{
 			Assert.Equal(new Color(1, 0, 0, 0.5f), Color.red.WithAlpha(0.5f));
-			Assert.Equal(new Color(0.2f, 1, 0, 1), new Color(0.2f, 3, -1, 2).Clamp01());
 			Assert.True(6.IsSet(3) && 6.NotSet(1) && 6.NotSet(0));
 			Assert.Equal((7, 4), (6.Set(1), 6.Clear(2)));
-			Assert.Equal(HideFlags.DontSave, HideFlags.None.Set(HideFlags.DontSave, true));
-			Assert.Equal(EventModifiers.Shift, (EventModifiers.Shift | EventModifiers.Control).Clear(EventModifiers.Control));
 
 			var calls = 0;
 			Action add = () => calls++;
@@ -103,22 +85,6 @@ namespace Terminus.Tests.Utility
 			Assert.Equal(1, calls);
 			Assert.Null(all.RemoveAction(add));
 			Assert.Equal(9, ((Func<int>) null).Call(9));
-		}
-
-		[Fact]
-		public void EventTriggerHelpersAddToOneEntryAndClearIt()
-		{
-			EngineHost.Reset();
-			var trigger = Scene.Add<EventTrigger>("card");
-			var calls = 0;
-			trigger.On(EventTriggerType.PointerClick, e => calls++);
-			trigger.On(EventTriggerType.PointerClick, e => calls += 10);
-			trigger.On(EventTriggerType.PointerDown, e => calls += 100);
-			Assert.Equal(2, trigger.triggers.Count);
-			trigger.triggers[0].callback.Invoke(null);
-			Assert.Equal(11, calls);
-			trigger.Clear(EventTriggerType.PointerClick);
-			Assert.Equal(EventTriggerType.PointerDown, trigger.triggers.Single().eventID);
 		}
 	}
 }

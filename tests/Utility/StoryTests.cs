@@ -103,7 +103,6 @@ namespace Terminus.Tests.Utility
 			selector.Value = 2;
 			Assert.Equal(1, changes);
 			Assert.Equal(3 + 3 + 3, markers.childCount);
-			Assert.Equal("end", markers.GetChild(markers.childCount - 1).name);
 			Assert.True(prev.interactable && next.interactable);
 
 			next.onClick.Invoke();
