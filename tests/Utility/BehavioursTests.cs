@@ -24,7 +24,7 @@ namespace Terminus.Tests.Utility
 			EngineHost.RunFrames(30);
 			var after = spinner.transform.localRotation.eulerAngles;
 			Assert.Equal(0f, after.x, 2);
-			Assert.Equal(30f, Mathf.Repeat(after.z - before.z, 360f), 1);
+			Assert.Equal(30f, (after.z - before.z + 360f) % 360f, 1);
 		}
 
 		[Fact]
