@@ -34,15 +34,15 @@ namespace UnityEngine
 	{
 		static void Write(LogType type, string message, string stackTrace)
 		{
-			Console.WriteLine(type == LogType.Log ? message : $"[{type}] {message}");
+			Console.WriteLine(type == LogType.Log ? message : type == LogType.Exception ? $"[Exception] {message}\n{stackTrace}" : $"[{type}] {message}");
 			Application.RaiseLog(message, stackTrace, type);
 		}
 		static string Text(object message) => message?.ToString() ?? "Null";
-		public static void Log(object message) => Write(LogType.Log, Text(message), Environment.StackTrace);
+		public static void Log(object message) => Write(LogType.Log, Text(message), null);
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), Environment.StackTrace);
+		public static void LogWarning(object message) => Write(LogType.Warning, Text(message), null);
 		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogError(object message) => Write(LogType.Error, Text(message), Environment.StackTrace);
+		public static void LogError(object message) => Write(LogType.Error, Text(message), null);
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => Write(LogType.Exception, $"{exception.GetType().Name}: {exception.Message}", exception.StackTrace ?? "");
 		public static void LogException(Exception exception, Object context) => LogException(exception);
@@ -61,6 +61,8 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceivedThreaded;
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
+			if (logMessageReceived == null && logMessageReceivedThreaded == null) return;
+			stackTrace = stackTrace ?? Environment.StackTrace;
 			logMessageReceived?.Invoke(condition, stackTrace, type);
 			logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
 		}
@@ -103,12 +105,14 @@ namespace UnityEngine
 			foreach (var kv in Values) o[kv.Key] = kv.Value;
 			File.WriteAllText(path, o.ToString());
 		}
+		// Every change is written through to the file at once, so the file always holds what a restarted player would read.
+		static void Put(string key, JToken value) { Values[key] = value; Save(); }
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
-		public static void SetInt(string key, int value) => Values[key] = new JValue(value);
-		public static void SetFloat(string key, float value) => Values[key] = new JValue((double)value);
-		public static void SetString(string key, string value) => Values[key] = new JValue(value ?? "");
+		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void SetInt(string key, int value) => Put(key, new JValue(value));
+		public static void SetFloat(string key, float value) => Put(key, new JValue((double)value));
+		public static void SetString(string key, string value) => Put(key, new JValue(value ?? ""));
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Integer ? (int)v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Float ? (float)v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v.Type == JTokenType.String ? (string)v : defaultValue;
