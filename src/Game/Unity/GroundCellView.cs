@@ -12,11 +12,23 @@ namespace Terminus.Game.Unity
     {
         public GroundCell cell;
 
+        [SerializeField] private GameObject _extraCostMarker = null;
+
         private GroundView Ground => GetComponentInParent<GroundView>();
 
         private void Awake()
         {
             this.OnLongPress(() => Ground.onCellLongTap.Send(this));
+        }
+
+        public void ShowExtraCostMarker()
+        {
+            _extraCostMarker.SetActive(true);
+        }
+
+        public void HideExtraCostMarker()
+        {
+            _extraCostMarker.SetActive(false);
         }
 
         void IPointerClickHandler.OnPointerClick(PointerEventData eventData)

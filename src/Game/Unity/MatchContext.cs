@@ -8,5 +8,6 @@ namespace Terminus.Game.Unity
     public class MatchContext
     {
         public Unit LastUnit;
+        public UnitCard LastCard;
     }
 }

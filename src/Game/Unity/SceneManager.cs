@@ -1,3 +1,5 @@
+using Terminus.Core;
+
 namespace Terminus.Game.Unity
 {
     /// <summary>
@@ -5,6 +7,10 @@ namespace Terminus.Game.Unity
     /// </summary>
     public static class SceneManager
     {
+        public static Match Match { get; set; }
         public static MatchContext Context { get; set; }
+        public static GroundView GroundView { get; set; }
+
+        public static UnitView GetUnitViewByUnit(Unit unit) => GroundView.GetUnitView(unit);
     }
 }

@@ -9,6 +9,8 @@ namespace Terminus.Game.Unity
     public sealed class UnitView : MonoBehaviour
     {
         public Unit unit;
+        public GameObject InfoIcon;
+        public UIUnitBar uiUnitBar;
         public readonly UnitViewStateMachine stateMachine = new UnitViewStateMachine();
     }
 }
