@@ -98,6 +98,30 @@ namespace Terminus.Tests.Configs
 		}
 
 		[Fact]
+		public void CardPresetWithAbilityEffectsAndClassTypeWithTiersRoundTrip()
+		{
+			var card = new CardPreset
+			{
+				Type = CardPresetType.Unit, TechName = "knight", Rarity = Rarity.Epic, Category = CardPresetCategory.friz, Duration = 2,
+				Tags = new[] { "melee" }, Awaken = new string[0],
+				Upgrade = new Upgrade { Id = "up", Effects = new Dictionary<int, TierEffect> { { 2, new TierEffect { Mode = "mult" } } } },
+				Ability_v = new Ability
+				{
+					Id = "strike", Type = "attack", Costhp = 1,
+					Effects = new List<AbilityEffect> { new AbilityEffect { Name = "DAMAGE", Tag = "attack", Params = new Dictionary<string, string> { { "amount", "3" } } } }
+				},
+				Effect_v = new AnimationCommand { Keys = new List<List<AnimationKey>> { new List<AnimationKey> { new AnimationKey { Name = "hit", Time = 0.5f } } } }
+			};
+			AssertRoundTrip(card, o => (CardPresetProxy)o, p => (CardPreset)p);
+			AssertRoundTrip(new ClassPreset { Id = "knight", Hp = 10, At = 3, Stride = 2, Range = 1, Coat = 1 }, o => (ClassPresetProxy)o, p => (ClassPreset)p);
+			AssertRoundTrip(new ClassType
+				{
+					Title = "Knight", ExtraStrideLength = 1, Buttons = new List<string> { "move" },
+					Tiers = new Dictionary<int, List<string>> { { 1, new List<string> { "strike" } }, { 2, new List<string>() } }
+				}, o => (ClassTypeProxy)o, p => (ClassType)p);
+		}
+
+		[Fact]
 		public void NullConfigGivesNullProxyAndUnflaggedProxyGivesNullOrDefault()
 		{
 			Assert.Null((GeneralConfigDataProxy)(GeneralConfigData)null);
