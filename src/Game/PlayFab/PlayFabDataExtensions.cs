@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AddressableGroups;
 using PlayFab;
 using PlayFab.ClientModels;
 using Terminus.Core;

@@ -16,7 +16,7 @@ namespace Terminus.Game.PlayFab
     public static class PlayFabHttpRxAPI
     {
 
-        private static string Url = "https://TITLE_ID.playfabapi.com/Client";
+        private static string Url => PlayFabSettings.ProductionEnvironmentUrl.TrimEnd('/') + "/Client";
 
         public static IObservable<T> DoPost<T>(string url, object request, string ticket)
         {

@@ -9,7 +9,6 @@ using Ionic.Zlib;
 using PlayFab;
 using PlayFab.ClientModels;
 using Terminus.ApplicationLifetime.Common;
-using Terminus.ApplicationLifetime.Tactics;
 using Terminus.Core;
 using Terminus.Core.Configs;
 using Terminus.Core.Helper;
@@ -189,7 +188,7 @@ namespace Terminus.Game.PlayFab
                        .ToYieldInstruction(false);
         }
 
-        private UniRx.IObservable<LoginResult> LoginCustom()
+        private IObservable<LoginResult> LoginCustom()
         {
             var cd = PlayerCredentialsFactory.Create();
 
@@ -205,7 +204,7 @@ namespace Terminus.Game.PlayFab
                 });
         }
 
-        private UniRx.IObservable<LoginResult> Login()
+        private IObservable<LoginResult> Login()
         {
             return PlayFabRxAPI.LoginWithAndroidDeviceID(
                 new LoginWithAndroidDeviceIDRequest()
@@ -265,7 +264,7 @@ namespace Terminus.Game.PlayFab
                             { "userId", id }
                         };
 
-                        UniRx.IObservable<ExecuteCloudScriptResult> r = PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data);
+                        IObservable<ExecuteCloudScriptResult> r = PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data);
                         r.Subscribe(_ => { });
                     });
             }
@@ -1102,7 +1101,7 @@ namespace Terminus.Game.PlayFab
             MessageBus.ValidUserRequest.Receive +=
                 () =>
                 {
-                    if (_game.IsValidUser) return;
+                    if (_game.ValidUser) return;
                     _game.ValidUser = true;
 
                     PlayFabRxAPI.ExecuteCloudScript("MarkAsValidUser")
@@ -1246,7 +1245,7 @@ namespace Terminus.Game.PlayFab
         /// MaintenanceEnd is in milliseconds, so 90000 becomes 1 min 30 s. _game must already
         /// exist.
         /// </summary>
-        private UniRx.IObservable<CheckMaintenanceResult> CheckMaintenance()
+        private IObservable<CheckMaintenanceResult> CheckMaintenance()
         {
             return PlayFabRxAPI
                   .ExecuteCloudScript<CheckMaintenanceResult>("CheckMaintenance")
@@ -1267,7 +1266,7 @@ namespace Terminus.Game.PlayFab
         /// and downloads b and c. The configs are reloaded from PlayerPrefs at the end on every
         /// path, including when nothing changed or the hashes entry is missing.
         /// </summary>
-        private UniRx.IObservable<Unit> UpdateConfigs()
+        private IObservable<UniRx.Unit> UpdateConfigs()
         {
             return PlayFabRxAPI.GetTitleData(new GetTitleDataRequest { Keys = new List<string>{ "configHashes" }})
                                .SelectMany(r => 
@@ -1359,7 +1358,7 @@ namespace Terminus.Game.PlayFab
         /// loaded before player data, because ProcessPlayerDataAsync reads
         /// ConfigDataProvider.General and GetLeague.
         /// </summary>
-        private UniRx.IObservable<Unit> StartSession(GameStateManager gameStateManager)
+        private IObservable<UniRx.Unit> StartSession(GameStateManager gameStateManager)
         {
             UnityEngine.Debug.Log($"StartSession: {_playerId}");
 

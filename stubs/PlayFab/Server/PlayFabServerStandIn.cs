@@ -7,8 +7,8 @@
 //   Dispose()                                        // stops it
 // Title data and configs:
 //   Dictionary<string,string> TitleData              // title data key -> value
-//   SetConfig(key, text)                             // TitleData[key] = base64(gzip(UTF-8 text)); TitleData["configHashes"] = JSON object
-//                                                    // {"<key>":"<SHA-1 hex of the text>",...} over every config set so far
+//   SetConfig(key, text)                             // TitleData[key] = base64(gzip(UTF-8 text)); TitleData["configHashes"] = the client's
+//                                                    // serialized map {"keys":[<key>...],"values":[<SHA-1 hex of the text>...]} over every config set so far
 //   SetConfigs(directory)                            // SetConfig(<file name without extension>, <file text>) for each file in it
 //   List<CatalogItem> Catalog; string CatalogVersion = "Cards-0"
 // Switches:
@@ -134,7 +134,7 @@ namespace PlayFab.Server
             }
 
             _configHashes[key] = Convert.ToHexString(SHA1.HashData(bytes)).ToLowerInvariant();
-            TitleData["configHashes"] = JsonConvert.SerializeObject(_configHashes);
+            TitleData["configHashes"] = JsonConvert.SerializeObject(new {keys = _configHashes.Keys, values = _configHashes.Values});
         }
 
         public void SetConfigs(string directory)

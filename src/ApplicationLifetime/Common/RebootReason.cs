@@ -1,0 +1,9 @@
+namespace Terminus.ApplicationLifetime.Common
+{
+    public enum RebootReason
+    {
+        LoginReboot,
+        LostServerConnection,
+        MaintenanceError
+    }
+}

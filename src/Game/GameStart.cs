@@ -1,0 +1,46 @@
+using System.Collections;
+using Terminus.ApplicationLifetime.Common;
+using Terminus.Game.Messages;
+using Terminus.Game.PlayFab;
+using Terminus.Game.SaveLoad;
+using UnityEngine;
+
+namespace Terminus.Game
+{
+    /// <summary>
+    /// The first scene's start: logs in and loads the player's game from the server.
+    /// </summary>
+    public sealed class GameStart : MonoBehaviour
+    {
+        public GameStateManager GameStateManager { get; private set; }
+
+        public PlayFabLogic PlayFabLogic { get; private set; }
+
+        /// <summary>
+        /// True once the start has run to its end, whether the game loaded or not.
+        /// </summary>
+        public bool IsFinished { get; private set; }
+
+        private void Start()
+        {
+            GameStateManager = new GameStateManager();
+            PlayFabLogic = new PlayFabLogic(new ScenesLoader());
+            PlayFabLogic.InitMessageHandlers();
+            StartCoroutine(Load());
+        }
+
+        private IEnumerator Load()
+        {
+            yield return PlayFabLogic.LoadGameStateManager(GameStateManager);
+
+            var game = GameStateManager.ActiveGame;
+            if (game != null && !game.IsMaintenance && !game.IsLowVersion)
+            {
+                Debug.Log($"Game loaded: {game.Player.Id}");
+                MessageBus.GameLoaded.Send(new GameLoadedMessageArgs(game));
+            }
+
+            IsFinished = true;
+        }
+    }
+}

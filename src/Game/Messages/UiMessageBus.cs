@@ -1,0 +1,14 @@
+using Terminus.Core.Helper;
+
+namespace Terminus.Game.Messages
+{
+    /// <summary>
+    /// Messages the screens send and receive.
+    /// </summary>
+    public static class UiMessageBus
+    {
+        public static readonly Message<PlayerAvatarSelectedMessageArgs> PlayerAvatarSelected = new Message<PlayerAvatarSelectedMessageArgs>();
+        public static readonly Message<PlayerNicknameSelectedMessageArgs> PlayerNicknameSelected = new Message<PlayerNicknameSelectedMessageArgs>();
+        public static readonly Message LoginProfile = new Message();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Terminus.Game.UI
+{
+	public enum ScreenType
+	{
+		EnterEmail,
+		LoginOffer
+	}
+}
