@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using PlayFab;
 using PlayFab.Server;
+using Terminus.Core.Helper;
 using Terminus.Game;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
@@ -47,14 +48,14 @@ namespace Terminus.Tests.Backend
         public List<Newtonsoft.Json.Linq.JToken> Calls(string function) =>
             Player.Calls.Where(c => c.Key == function).Select(c => c.Value).ToList();
 
-        public static List<T> Collect<T>(Core.Helper.Message<T> message)
+        public static List<T> Collect<T>(Message<T> message)
         {
             var received = new List<T>();
             message.Receive += received.Add;
             return received;
         }
 
-        public static List<bool> Collect(Core.Helper.Message message)
+        public static List<bool> Collect(Message message)
         {
             var received = new List<bool>();
             message.Receive += () => received.Add(true);
