@@ -3,6 +3,7 @@ using Terminus.ApplicationLifetime.Common;
 using Terminus.Game.Messages;
 using Terminus.Game.PlayFab;
 using Terminus.Game.SaveLoad;
+using Terminus.Utility;
 using UnityEngine;
 
 namespace Terminus.Game
@@ -23,6 +24,7 @@ namespace Terminus.Game
 
         private void Start()
         {
+            LocalizeUtility.InitializeI2();
             GameStateManager = new GameStateManager();
             PlayFabLogic = new PlayFabLogic(new ScenesLoader());
             PlayFabLogic.InitMessageHandlers();
