@@ -224,6 +224,7 @@ namespace Terminus.Tests.Backend
             UiMessageBus.PlayerAvatarSelected.Send(new PlayerAvatarSelectedMessageArgs("gleda"));
             Assert.Equal("gleda", (string) Server["PlayerPortrait"]);
 
+            var platform = Social.Active;
             Social.Active = new SocialUser();
             MessageBus.SocialPlatformAuthSuccess.Send();
             Assert.Equal(("Sam", "Sam"), (_run.Player.DisplayName, _game.Player.Nickname));
@@ -233,6 +234,7 @@ namespace Terminus.Tests.Backend
             _run.Player.DisplayName = "Other";
             UiMessageBus.PlayerNicknameSelected.Send(new PlayerNicknameSelectedMessageArgs("Bob"));
             MessageBus.SocialPlatformAuthSuccess.Send();
+            Social.Active = platform;
             Assert.Equal("Other", _run.Player.DisplayName);
         }
 
