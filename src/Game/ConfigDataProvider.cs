@@ -101,6 +101,17 @@ namespace Terminus.Game
 			return Find(Loaded(ref _cards), techName);
 		}
 
+		public static CardPresetCategory GetCategory(string technicalName) => GetCardPreset(technicalName).Category;
+
+		public static Rarity GetRarity(string technicalName) => GetCardPreset(technicalName).Rarity;
+
+		public static bool IsUnit(string technicalName) => GetCardPreset(technicalName)?.Type == CardPresetType.Unit;
+
+		/// <summary>
+		/// Null when the card has no tags.
+		/// </summary>
+		public static IEnumerable<string> GetTags(string technicalName) => GetCardPreset(technicalName)?.Tags;
+
 		public static ClassPreset GetClassPreset(string id)
 		{
 			return Find(Loaded(ref _classes), id);

@@ -3,6 +3,8 @@ namespace Terminus.Core.Configs
 	public sealed class CardPreset
 	{
 		public CardPresetType Type { get; set; }
+		public CardPresetCategory Category { get; set; }
+		public Rarity Rarity { get; set; }
 		public bool IsHero { get; set; }
 		public string TechName { get; set; }
 		public string Visual { get; set; }

@@ -4,7 +4,7 @@ namespace Terminus.Game.Camp.UI.DeckManagement
     using AssetsManagement;
     using Core;
     using DG.Tweening;
-    using EventSystems;
+    using UnityEngine.EventSystems;
     using Extensions;
     using I2.Loc;
     using Project.Configs;

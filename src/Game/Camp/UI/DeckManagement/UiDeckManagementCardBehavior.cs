@@ -7,7 +7,7 @@ namespace Terminus.Game.Camp.UI.DeckManagement
     using Core;
     using Core.Configs;
     using DG.Tweening;
-    using EventSystems;
+    using UnityEngine.EventSystems;
     using Extensions;
     using I2.Loc;
     using Project.Configs;

@@ -11,7 +11,6 @@ using Terminus.Game.Camp.UI.Card;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
 using Terminus.Game.Camp;
-using Terminus.AABBs;
 using Terminus.Extensions;
 
 using Debug = UnityEngine.Debug;
@@ -154,8 +153,8 @@ namespace Terminus.Game.Camp.UI.DeckManagement
 				_upgradeSequence = _upgradeArrowTransform
 					.DOUpgradeTween();
 			}
-			// Subscribes on every Show and is never unsubscribed here, so each Show adds another
-			// handler.
+			// Subscribed once however often Show runs, and unsubscribed when destroyed.
+			UiMessageBus.LanguageChanged.Receive -= OnLanguageChanged;
 			UiMessageBus.LanguageChanged.Receive += OnLanguageChanged;
 			if (_useless != null)
 			{
@@ -208,6 +207,11 @@ namespace Terminus.Game.Camp.UI.DeckManagement
 				_useless.blocksRaycasts = false;
 				_useless.alpha = 0.0f;
 			}
+		}
+
+		private void OnDestroy()
+		{
+			UiMessageBus.LanguageChanged.Receive -= OnLanguageChanged;
 		}
 
 		/// <summary>

@@ -99,7 +99,7 @@ namespace Terminus.Game.Camp.UI.MissionsMap
 				Comics = missionConfig.Comics,
 			};
 			// A mission counts as a boss mission only when its assets include a temper sprite.
-			model.MissionType = model.BossTemper != null ? MissionType.Boss : MissionType.Normal;
+			model.MissionType = model.BossTemper != null ? MissionType.Boss : MissionType.Common;
 			return model;
 		}
 	}

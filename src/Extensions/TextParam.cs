@@ -1,0 +1,15 @@
+using I2.Loc;
+
+namespace Terminus.Extensions
+{
+    public static class TextParam
+    {
+        /// <summary>
+        /// Sets the text's VALUE parameter.
+        /// </summary>
+        public static Localize SetValueParam<T>(this Localize localize, T value)
+        {
+            return localize.SetParam("VALUE", value);
+        }
+    }
+}

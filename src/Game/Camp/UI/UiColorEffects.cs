@@ -1,0 +1,71 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Terminus.Game.Camp.UI
+{
+    /// <summary>
+    /// Darkens every graphic under this object by tinting its canvas renderer; also keeps how grey
+    /// they are drawn and a material that may override theirs.
+    /// </summary>
+    public class UiColorEffects : MonoBehaviour
+    {
+        private Tweener _darken;
+        private Tweener _greyscale;
+
+        public float DarkenAmount { get; private set; }
+        public float GreyscaleAmount { get; private set; }
+
+        public Tweener DoDarkenAmount(float amount, float duration = 0.25f)
+        {
+            _darken?.Kill();
+            return _darken = DOTween.To(() => DarkenAmount, ApplyDarken, amount, duration).SetTarget(this);
+        }
+
+        public void SetDarkenAmountImmediate(float amount)
+        {
+            _darken?.Kill();
+            ApplyDarken(amount);
+        }
+
+        public Tweener DoGreyscaleAmount(float amount, float duration = 0.25f)
+        {
+            _greyscale?.Kill();
+            return _greyscale = DOTween.To(() => GreyscaleAmount, a => GreyscaleAmount = a, amount, duration).SetTarget(this);
+        }
+
+        public void SetGreyscaleAmountImmediate(float amount)
+        {
+            _greyscale?.Kill();
+            GreyscaleAmount = amount;
+        }
+
+        public void SetImmediate(float greyscale, float darken)
+        {
+            SetGreyscaleAmountImmediate(greyscale);
+            SetDarkenAmountImmediate(darken);
+        }
+
+        public void SetOverrideMaterial(Material material)
+        {
+            foreach (var graphic in GetComponentsInChildren<Graphic>(true))
+                graphic.material = material;
+        }
+
+        /// <summary>
+        /// Applies the effect again, to graphics added since too.
+        /// </summary>
+        public void SetDirty()
+        {
+            ApplyDarken(DarkenAmount);
+        }
+
+        private void ApplyDarken(float amount)
+        {
+            DarkenAmount = amount;
+            var tint = Color.Lerp(Color.white, Color.black, amount);
+            foreach (var graphic in GetComponentsInChildren<Graphic>(true))
+                if (graphic.canvasRenderer != null) graphic.canvasRenderer.SetColor(tint);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Terminus.Game.UI
+{
+	public enum ScreenType
+	{
+		EnterEmail,
+		LoginOffer,
+		Supplies
+	}
+}

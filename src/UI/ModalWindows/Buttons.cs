@@ -1,0 +1,7 @@
+namespace Terminus.UI.ModalWindows
+{
+	public enum Buttons
+	{
+		SingleAccept
+	}
+}

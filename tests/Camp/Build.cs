@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+namespace Terminus.Tests.Camp
+{
+	/// <summary>
+	/// What the engine does from a scene: objects under an inactive root get their serialized
+	/// fields set, then the root is activated.
+	/// </summary>
+	internal static class Build
+	{
+		public static void Reset()
+		{
+			EngineHost.Reset();
+			EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "camp-" + Guid.NewGuid() + ".json");
+			Terminus.Game.ConfigDataProvider.SetDataIsDirty();
+		}
+
+		public static T Add<T>(Component parent, string name) where T : Component => Add<T>(parent.gameObject, name);
+
+		public static T Add<T>(GameObject parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent.transform, false);
+			return go.AddComponent<T>();
+		}
+
+		public static T Set<T>(this T target, string field, object value)
+		{
+			FieldInfo info = null;
+			for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
+				info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			info.SetValue(target, value);
+			return target;
+		}
+
+		public static T Get<T>(this object target, string field) =>
+			(T) target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+}
