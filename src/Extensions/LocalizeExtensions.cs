@@ -14,6 +14,14 @@ namespace Terminus.Extensions
             return localize;
         }
 
+        /// <summary>
+        /// Fills the term's {[VALUE]} parameter.
+        /// </summary>
+        public static Localize SetValueParam<T>(this Localize localize, T value)
+        {
+            return localize.SetParam("VALUE", value);
+        }
+
         public static void SetParam(this Localize localize, string paramTitle, string paramValue)
         {
             // Adds a LocalizationParamsManager on first use.

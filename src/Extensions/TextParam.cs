@@ -7,9 +7,9 @@ namespace Terminus.Extensions
         /// <summary>
         /// Sets the text's VALUE parameter.
         /// </summary>
-        public static Localize SetValueParam<T>(this Localize localize, T value)
+        public static Localize SetValueParam<T>(Localize localize, T value)
         {
-            return localize.SetParam("VALUE", value);
+            return localize.SetValueParam(value);
         }
     }
 }
