@@ -1,14 +1,14 @@
+using System;
+
 namespace Terminus.Game.SaveLoad
 {
-	/// <summary>
-	/// A card the player holds.
-	/// </summary>
-	public class CardState
+	[Serializable]
+	public sealed class CardState
 	{
-		public string Id { get; set; }
-		public string TechnicalName { get; set; }
-		public int Experience { get; set; }
-		public int Level { get; set; }
-		public bool IsNew { get; set; }
+		public string Id;
+		public string TechnicalName;
+		public int Experience;
+		public int Level;
+		public bool IsNew;
 	}
 }

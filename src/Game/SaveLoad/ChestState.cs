@@ -1,11 +1,11 @@
+using System;
+
 namespace Terminus.Game.SaveLoad
 {
-	/// <summary>
-	/// A chest the player holds.
-	/// </summary>
-	public class ChestState
+	[Serializable]
+	public sealed class ChestState
 	{
-		public string Id { get; set; }
-		public string TechnicalName { get; set; }
+		public string Id;
+		public string TechnicalName;
 	}
 }

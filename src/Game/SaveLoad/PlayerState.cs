@@ -1,12 +1,18 @@
+using System.Collections.Generic;
+
 namespace Terminus.Game.SaveLoad
 {
 	/// <summary>
-	/// A player as the screens show them.
+	/// A player's profile: the local player or a PvP opponent.
 	/// </summary>
-	public class PlayerState
+	public sealed class PlayerState
 	{
-		public string Id { get; set; }
-		public string Nickname { get; set; }
-		public int Level { get; set; }
+		public string Id;
+		public string Nickname;
+		public string Portrait;
+		public int Experience;
+		public int Level;
+		public int PvpPoints;
+		public List<CardState> Deck = new List<CardState>();
 	}
 }

@@ -2,11 +2,8 @@ using System;
 
 namespace Terminus.Game.SaveLoad
 {
-	/// <summary>
-	/// A quest the player holds: its progress towards the goal and whether its reward is taken.
-	/// </summary>
 	[Serializable]
-	public class QuestState
+	public sealed class QuestState
 	{
 		public string Id;
 		public string TechnicalName;

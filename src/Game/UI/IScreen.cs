@@ -3,7 +3,7 @@ using UnityEngine.Events;
 namespace Terminus.Game.UI
 {
 	/// <summary>
-	/// A screen that tells when it opens and closes.
+	/// A screen that opens and closes over the game.
 	/// </summary>
 	public interface IScreen
 	{

@@ -1,7 +1,7 @@
 namespace Terminus.UI.ModalWindows
 {
-	public enum Buttons
-	{
-		SingleAccept
-	}
+    public enum Buttons
+    {
+        SingleAccept
+    }
 }
