@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -13,8 +12,10 @@ namespace Terminus.Tests.Camp
 	{
 		public static void Reset()
 		{
+			var prefs = Path.Combine(Path.GetTempPath(), "camp-prefs.json");
+			File.Delete(prefs);
+			EngineHost.PlayerPrefsPath = prefs;
 			EngineHost.Reset();
-			EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "camp-" + Guid.NewGuid() + ".json");
 			Terminus.Game.ConfigDataProvider.SetDataIsDirty();
 		}
 
