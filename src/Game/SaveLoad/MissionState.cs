@@ -5,11 +5,10 @@ using Terminus.Core.Configs;
 namespace Terminus.Game.SaveLoad
 {
 	/// <summary>
-	/// The player's record of one mission: stars and fulfilled challenges per difficulty, what was
-	/// just unlocked, and the chest each difficulty gives next.
+	/// A mission's progress and the chest each difficulty gives.
 	/// </summary>
 	[Serializable]
-	public class MissionState
+	public sealed class MissionState
 	{
 		public string Id;
 		public bool IsNew;

@@ -1,7 +1,12 @@
 namespace Terminus.UI.ModalWindows
 {
-	public enum SortingLayer
-	{
-		BattleResults
-	}
+    /// <summary>
+    /// The layer a modal window is drawn on.
+    /// </summary>
+    public enum SortingLayer
+    {
+        Default,
+        Options,
+        BattleResults
+    }
 }
