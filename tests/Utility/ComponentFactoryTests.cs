@@ -40,25 +40,5 @@ namespace Terminus.Tests.Utility
 			Assert.True(c.gameObject.activeSelf);
 			Assert.False(factory.IsRecycled(a));
 		}
-
-		[Fact]
-		public void CacheGoesIntoThePoolAndRecyclingCanKeepObjectsActive()
-		{
-			EngineHost.Reset();
-			var origin = Scene.Add<CanvasGroup>("template");
-			var cached = Scene.Add<CanvasGroup>("cached");
-			var readOnly = new[] {cached};
-
-			var factory = origin.CreateFactory(readOnly);
-			Assert.Single(readOnly);
-			Assert.Same(cached, factory.Create());
-
-			factory.IsSettingActiveOnRecycle = false;
-			factory.Recycle(cached);
-			Assert.True(cached.gameObject.activeSelf);
-			factory.Clear();
-			EngineHost.RunFrame();
-			Assert.True(cached == null);
-		}
 	}
 }

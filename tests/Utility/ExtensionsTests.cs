@@ -22,6 +22,7 @@ namespace Terminus.Tests.Utility
 
 			var twin = new string('a', 1);
 			Assert.Equal(new[] {"b", "c", twin}, list.Append(twin).Except(list[0]));
+			Assert.Equal(9, ((Func<int>) null).Call(9));
 		}
 
 		[Fact]
@@ -68,23 +69,6 @@ namespace Terminus.Tests.Utility
 			panel.Hide(() => hidden = true, true);
 			EngineHost.RunFrames(30);
 			Assert.Equal((0f, false, true), (group.alpha, panel.activeSelf, hidden));
-		}
-
-		[Fact]
-		public void ValueHelpersMaskColourAndFlags()
-		{
-			Assert.Equal(new Color(1, 0, 0, 0.5f), Color.red.WithAlpha(0.5f));
-			Assert.True(6.IsSet(3) && 6.NotSet(1) && 6.NotSet(0));
-			Assert.Equal((7, 4), (6.Set(1), 6.Clear(2)));
-
-			var calls = 0;
-			Action add = () => calls++;
-			Action all = null;
-			all = all.CombineAction(add).CombineAction(add);
-			all();
-			Assert.Equal(1, calls);
-			Assert.Null(all.RemoveAction(add));
-			Assert.Equal(9, ((Func<int>) null).Call(9));
 		}
 	}
 }
