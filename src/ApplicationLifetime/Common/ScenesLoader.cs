@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -8,6 +9,23 @@ namespace Terminus.ApplicationLifetime.Common
     /// </summary>
     public sealed class ScenesLoader
     {
+        public IEnumerator LoadSceneCoroutine(string sceneName, LoadSceneMode mode)
+        {
+            yield return SceneManager.LoadSceneAsync(sceneName, mode);
+        }
+
+        public IEnumerator UnloadSceneCoroutine(string sceneName)
+        {
+            yield return SceneManager.UnloadSceneAsync(sceneName);
+        }
+
+        /// <summary>
+        /// Hides the loading screen.
+        /// </summary>
+        public void Hide()
+        {
+        }
+
         public void Reboot()
         {
             Debug.Log("[ScenesLoader] reboot");

@@ -31,6 +31,8 @@ namespace Terminus.Game.SaveLoad
 		public int Flasks { get; set; }
 		public int ChestTokens { get; set; }
 		public int Supplies { get; set; }
+		public bool IsGoldLimitNotificationShown { get; set; }
+		public int? MissionsMapPage { get; set; }
 		public int GoldCollected { get; set; }
 		public int OpenedDailyChestsCount { get; set; }
 		public int DailyQuestsRefreshTokens { get; set; }
@@ -65,6 +67,11 @@ namespace Terminus.Game.SaveLoad
 		/// <summary>
 		/// The state of a mission by id; a mission the player has no state for yet gets a new one.
 		/// </summary>
+		/// <summary>
+		/// One more chest fills the chest slots.
+		/// </summary>
+		public bool IsChestsNearLimit => Chests.Count >= Game.ConfigDataProvider.General.MaxStoredChests - 1;
+
 		public MissionState GetMissionState(string missionId)
 		{
 			var mission = Missions.Find(m => m.Id == missionId);

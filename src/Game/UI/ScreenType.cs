@@ -3,6 +3,7 @@ namespace Terminus.Game.UI
 	public enum ScreenType
 	{
 		EnterEmail,
-		LoginOffer
+		LoginOffer,
+		Supplies
 	}
 }

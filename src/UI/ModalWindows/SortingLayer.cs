@@ -6,6 +6,7 @@ namespace Terminus.UI.ModalWindows
     public enum SortingLayer
     {
         Default,
-        Options
+        Options,
+        BattleResults
     }
 }
