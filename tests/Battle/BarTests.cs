@@ -1,5 +1,6 @@
 using Terminus.Core.Helper;
 using Terminus.Game.Unity;
+using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

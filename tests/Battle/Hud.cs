@@ -8,6 +8,7 @@ using Terminus.Game;
 using Terminus.Game.Battle.UI;
 using Terminus.Game.Camp.UI;
 using Terminus.Game.Unity;
+using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using static Terminus.Tests.Battle.Scene;

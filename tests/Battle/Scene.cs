@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -21,15 +20,6 @@ namespace Terminus.Tests.Battle
 
 		public static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component =>
 			Go(name, parent, active).AddComponent<T>();
-
-		public static T Set<T>(this T target, string field, object value)
-		{
-			FieldInfo info = null;
-			for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
-				info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			info.SetValue(target, value);
-			return target;
-		}
 
 		public static PointerEventData Pointer => new PointerEventData(EventSystem.current);
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Terminus.Game.Unity;
+using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -28,15 +28,6 @@ namespace Terminus.Tests.Camp
 			return go.AddComponent<T>();
 		}
 
-		public static T Set<T>(this T target, string field, object value)
-		{
-			FieldInfo info = null;
-			for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
-				info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			info.SetValue(target, value);
-			return target;
-		}
-
 		public static T Get<T>(this object target, string field) =>
 			(T) target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 	}

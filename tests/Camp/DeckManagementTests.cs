@@ -9,6 +9,7 @@ using Terminus.Game.Camp.UI.Card;
 using Terminus.Game.Camp.UI.DeckManagement;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
+using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

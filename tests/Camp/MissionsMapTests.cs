@@ -10,6 +10,7 @@ using Terminus.Game.Camp.UI.MissionsMap;
 using Terminus.Game.Camp.UI.UiQuests;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
+using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
