@@ -1,5 +1,6 @@
 using System.Collections;
 using Terminus.ApplicationLifetime.Common;
+using Terminus.Game.Camp;
 using Terminus.Game.Messages;
 using Terminus.Game.PlayFab;
 using Terminus.Game.SaveLoad;
@@ -28,6 +29,8 @@ namespace Terminus.Game
             GameStateManager = new GameStateManager();
             PlayFabLogic = new PlayFabLogic(new ScenesLoader());
             PlayFabLogic.InitMessageHandlers();
+            CampGameLogic.InitMessageHandlers();
+            CampGameLogic.Set(GameStateManager);
             StartCoroutine(Load());
         }
 

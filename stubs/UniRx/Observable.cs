@@ -85,6 +85,8 @@ namespace UniRx
         public static IObservable<TR> SelectMany<T, TR>(this IObservable<T> source, IObservable<TR> other) =>
             Rx.SelectMany(source, other);
 
+        public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext) => Rx.Do(source, onNext);
+
         public static IObservable<T> DoOnError<T>(this IObservable<T> source, Action<Exception> onError) =>
             Rx.Do(source, _ => { }, onError);
 

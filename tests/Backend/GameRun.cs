@@ -7,6 +7,7 @@ using PlayFab;
 using PlayFab.Server;
 using Terminus.Core.Helper;
 using Terminus.Game;
+using Terminus.Game.Camp;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
 using UnityEngine;
@@ -86,10 +87,12 @@ namespace Terminus.Tests.Backend
         private void OnLog(string condition, string stackTrace, LogType type) => Log.Add(condition);
 
         /// <summary>
-        /// The buses are static, as in the engine, where every run starts with them empty.
+        /// The buses are static, as in the engine, where every run starts with them empty and the camp's
+        /// handlers not yet wired.
         /// </summary>
         private static void ClearBus(Type bus)
         {
+            typeof(CampGameLogic).GetField("_handlersInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             foreach (var field in bus.GetFields(BindingFlags.Public | BindingFlags.Static))
             {
                 var message = field.GetValue(null);

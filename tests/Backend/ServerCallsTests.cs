@@ -285,10 +285,6 @@ namespace Terminus.Tests.Backend
             Assert.True((bool) Server["PvpTutorialShown"]);
             Assert.Equal((13, 95), (_run.Player.Currency("SP"), _run.Player.Currency("ST")));
             Assert.NotNull(_run.Player.PushToken);
-
-            _run.Server.FailingFunctions.Add("UpgradeMine");
-            MessageBus.MineUpgraded.Send(new MineUpgradedMessageArgs(2));
-            Assert.True(_run.Logged("Reboot/LostServerConnection"));
         }
     }
 }

@@ -4,8 +4,12 @@ using PlayFab.ClientModels;
 using Terminus.Core;
 using Terminus.Core.Configs;
 using Terminus.Game;
+using Terminus.Game.Messages;
 using Terminus.Game.PlayFab;
 using Terminus.Game.SaveLoad;
+using Terminus.Tests.Utility;
+using Terminus.UI.ModalWindows;
+using TMPro;
 using UniRx;
 using UnityEngine;
 using Xunit;
@@ -78,6 +82,7 @@ namespace Terminus.Tests.Backend
             Assert.Equal(TimeSpan.FromSeconds(90), game.EndMaintenance);
             Assert.False(run.Logged("ProcessPlayerData"));
             Assert.Equal(0, game.Gold);
+            Assert.NotNull(Scene.Answer("Reboot/MaintenanceError", "CommonUI/OK"));
         }
 
         [Fact]
@@ -96,6 +101,23 @@ namespace Terminus.Tests.Backend
         }
 
         [Fact]
+        public void A_failing_cloud_script_shows_the_lost_connection_box_whose_button_reboots()
+        {
+            using var run = new GameRun();
+            run.RunStart();
+            run.Server.FailingFunctions.Add("UpgradeMine");
+
+            MessageBus.MineUpgraded.Send(new MineUpgradedMessageArgs(2));
+            var box = UnityEngine.Object.FindObjectOfType<MessageBoxWindow>();
+            Assert.Equal("The connection to the server was lost. The game will restart.", box.GetComponent<TMP_Text>().text);
+            Scene.Answer("Reboot/LostServerConnection", "CommonUI/OK").onClick.Invoke();
+
+            Assert.True(run.Logged("[ScenesLoader] reboot"));
+            Assert.True(run.Start == null);
+            Assert.True(box == null);
+        }
+
+        [Fact]
         public void A_low_client_version_shows_the_store_box_and_keeps_the_game_flagged()
         {
             using var run = new GameRun();
@@ -103,7 +125,8 @@ namespace Terminus.Tests.Backend
 
             var game = run.RunStart();
 
-            Assert.True(run.Logged("CommonUI/VersionIsLow"));
+            Scene.Answer("CommonUI/VersionIsLow", "CommonUI/OK").onClick.Invoke();
+            Assert.Equal($"market://details?id={Application.identifier}", Application.OpenedUrls.Last());
             Assert.NotNull(game);
             Assert.True(game.IsLowVersion);
             Assert.False(run.Logged("ProcessPlayerData"));

@@ -4,6 +4,7 @@ using System.Linq;
 using I2.Loc;
 using TMPro;
 using Terminus.Core.Configs;
+using Terminus.Game.Camp;
 using Terminus.Game.Camp.UI;
 using Terminus.Game.Camp.UI.Chests;
 using Terminus.Game.Camp.UI.MissionsMap;
@@ -202,23 +203,15 @@ namespace Terminus.Tests.Camp
 			var hub = Build.Add<UiChestsHubScreenBehaviour>((GameObject) null, "ChestsHub");
 			hub.Set("_chestsText", Text(hub, "Chests"));
 			game.Chests.AddRange(Enumerable.Range(0, 3).Select(i => new ChestState { Id = "c" + i }));
-			var answers = new List<Action<bool>>();
-			UiMessageBus.ChestsFullNotificationRequest.Receive += answers.Add;
-			try
-			{
-				map.Difficulties[0].onClick.Invoke();
-				Assert.Single(answers);
-				Assert.Single(map.Selected);
-				answers[0](false);
-				Assert.Equal("3/4", hub.Get<TextMeshProUGUI>("_chestsText").text);
-				Assert.Single(map.Selected);
-				answers[0](true);
-				Assert.Equal(("mission_1", MissionDifficulty.Normal), map.Selected[1]);
-			}
-			finally
-			{
-				UiMessageBus.ChestsFullNotificationRequest.Receive -= answers.Add;
-			}
+			CampGameLogic.InitMessageHandlers();
+			map.Difficulties[0].onClick.Invoke();
+			Assert.Single(map.Selected);
+			Scene.Answer("Chests/ChestsFullNotification", "CommonUI/No").onClick.Invoke();
+			Assert.Equal("3/4", hub.Get<TextMeshProUGUI>("_chestsText").text);
+			Assert.Single(map.Selected);
+			map.Difficulties[0].onClick.Invoke();
+			Scene.Answer("Chests/ChestsFullNotification", "CommonUI/Yes").onClick.Invoke();
+			Assert.Equal(("mission_1", MissionDifficulty.Normal), map.Selected[1]);
 
 			// Too few supplies: the popup shows how many are missing, nothing starts.
 			game.Chests.Clear();
@@ -290,8 +283,10 @@ namespace Terminus.Tests.Camp
 			var notices = UnityEngine.Object.FindObjectsOfType<UiGoldLimitContentBehaviour>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 			Assert.Single(notices);
 			Assert.Equal("1000/1000", notices[0].Get<TextMeshProUGUI>("_goldText").text);
+			notices[0].transform.parent.GetComponentsInChildren<Button>().Single().onClick.Invoke();
+			Assert.False(notices[0].gameObject.activeInHierarchy);
 			map.Window.Show(Models(game), game, null, null);
-			Assert.Single(UnityEngine.Object.FindObjectsOfType<UiGoldLimitContentBehaviour>(), c => c.gameObject.activeInHierarchy);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UiGoldLimitContentBehaviour>(), c => c.gameObject.activeInHierarchy);
 
 			var text = map.Sticker.Get<TextMeshProUGUI>("_valueText");
 			game.Quests[1].IsCompleted = true;

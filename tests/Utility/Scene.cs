@@ -1,5 +1,9 @@
+using System.Linq;
 using System.Reflection;
+using I2.Loc;
+using Terminus.UI.ModalWindows;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Terminus.Tests.Utility
 {
@@ -24,6 +28,13 @@ namespace Terminus.Tests.Utility
 			info.SetValue(target, value);
 			return target;
 		}
+
+		/// <summary>
+		/// The answer's button of the open message box that shows the description term.
+		/// </summary>
+		public static Button Answer(string description, string answer) =>
+			Object.FindObjectsOfType<MessageBoxWindow>().Single(w => w.GetComponent<Localize>().Term == description)
+				.transform.parent.GetComponentsInChildren<Button>().Single(b => b.GetComponent<Localize>().Term == answer);
 
 		public static void Call(this object target, string method) =>
 			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, null);

@@ -2,6 +2,7 @@ using System.Linq;
 using Terminus.Core.Configs;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
+using Terminus.UI.ModalWindows;
 
 namespace Terminus.Game.Camp
 {
@@ -19,7 +20,8 @@ namespace Terminus.Game.Camp
 		}
 
 		/// <summary>
-		/// Wires the camp's handlers once: cards whose info has been shown are no longer new.
+		/// Wires the camp's handlers once: cards whose info has been shown are no longer new; the
+		/// chests-full question is a yes/no box that calls back with the answer.
 		/// </summary>
 		public static void InitMessageHandlers()
 		{
@@ -33,6 +35,8 @@ namespace Terminus.Game.Camp
 				var game = _gameStateManager?.ActiveGame;
 				game?.Cards.Where(c => args.Cards.Contains(c.TechnicalName)).ToList().ForEach(c => c.IsNew = false);
 			};
+			UiMessageBus.ChestsFullNotificationRequest.Receive += callback =>
+				MessageBox.ShowCommon(Buttons.YesNo, callback).SetDescriptionTerm("Chests/ChestsFullNotification");
 		}
 
 		/// <summary>

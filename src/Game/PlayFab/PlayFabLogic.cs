@@ -155,12 +155,13 @@ namespace Terminus.Game.PlayFab
                                        UnityEngine.Debug.Log(
                                            $"Login {_playerId}: {loginResult.InfoResultPayload.UserDataVersion}. IsNewlyCreated: {loginResult.NewlyCreated}");
 
-                                       // During maintenance the session is not started. The chain
-                                       // completes without loading player data.
+                                       // During maintenance the session is not started and the
+                                       // maintenance box is shown. The chain completes without
+                                       // loading player data.
                                        return CheckMaintenance()
                                           .SelectMany(
                                                       r => r.IsMaintenance
-                                                               ? Observable.ReturnUnit()
+                                                               ? Observable.ReturnUnit().Do(_ => MaintenanceReboot())
                                                                : StartSession(gameStateManager));
                                    })
                         .Take(1)

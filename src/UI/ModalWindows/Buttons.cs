@@ -2,6 +2,7 @@ namespace Terminus.UI.ModalWindows
 {
     public enum Buttons
     {
-        SingleAccept
+        SingleAccept,
+        YesNo
     }
 }

@@ -1,40 +1,26 @@
-using System;
-using Terminus.Extensions;
+using I2.Loc;
 using UnityEngine;
 
 namespace Terminus.UI.ModalWindows
 {
     /// <summary>
-    /// One shown message box; Accept closes it as its button does.
+    /// The description of a shown message box, on its localized text; the box's buttons close it.
     /// </summary>
-    public sealed class MessageBoxWindow
+    public sealed class MessageBoxWindow : MonoBehaviour, IModalWindowContent
     {
-        private readonly Action<bool> _callback;
-
-        public MessageBoxWindow(Buttons buttons, Action<bool> callback, SortingLayer sortingLayer, string titleTerm)
-        {
-            _callback = callback;
-            Buttons = buttons;
-            SortingLayer = sortingLayer;
-            TitleTerm = titleTerm;
-            Debug.Log($"[MessageBox] shown: {titleTerm}");
-        }
-
-        public Buttons Buttons { get; }
-        public SortingLayer SortingLayer { get; }
-        public string TitleTerm { get; }
-        public string DescriptionTerm { get; private set; }
-
         public MessageBoxWindow SetDescriptionTerm(string term)
         {
-            DescriptionTerm = term;
             Debug.Log($"[MessageBox] {term}");
+            GetComponent<Localize>().SetTerm(term);
             return this;
         }
 
-        public void Accept()
+        public void Show(ModalWindowHostBehaviour host)
         {
-            _callback.Call(true);
+        }
+
+        public void Hide(ModalWindowHostBehaviour host)
+        {
         }
     }
 }
