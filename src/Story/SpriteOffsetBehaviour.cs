@@ -80,7 +80,7 @@ namespace Terminus.Story
         private static float ClampOffsetAmount(float value)
         {
             var integer = (int)value;
-            return value - Mathf.Sign(value) * integer;
+            return value - integer;
         }
     }
 }

@@ -69,7 +69,10 @@ namespace Terminus.Utility
         {
             // Shows the unaffected look while disabled; Amount keeps its value for the next
             // enable.
-            ShowEffectAmount(0);
+            if (_material != null)
+            {
+                ShowEffectAmount(0);
+            }
         }
 
         private bool IsRendererPresent()

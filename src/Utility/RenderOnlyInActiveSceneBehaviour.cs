@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -38,7 +39,7 @@ namespace Terminus.Utility
             {
                 // Renderers are collected fresh each time, so children added later are also
                 // hidden.
-                _renderers.AddRange(this.gameObject.GetComponentsInChildren<Renderer>());
+                _renderers.AddRange(this.gameObject.GetComponentsInChildren<Renderer>().Where(r => r.enabled));
                 _renderers.ForEach(r => r.enabled = false);
             }
         }

@@ -68,7 +68,10 @@ namespace Terminus.Utility
         private void OnDisable()
         {
             // Resets the shader to 0 while off; Amount itself is kept.
-            ShowEffectAmount(0);
+            if (_material != null)
+            {
+                ShowEffectAmount(0);
+            }
         }
 
         private bool IsRendererPresent()

@@ -57,6 +57,10 @@ namespace Terminus.Tests.Backend
             MessageBus.PveBattleFinishedRequest.Send(new PveBattleFinishedRequestMessageArgs("mission_1", true, MissionDifficulty.Hard, new string[0]));
             Assert.Single(finished);
 
+            var record = _run.Player.GetReadOnly("Missions");
+            record["Missions"][0]["IsNew"] = true;
+            record["Missions"][1]["UnlockedDifficulty"] = "Medium";
+            _run.Player.SetReadOnly("Missions", record);
             MessageBus.PveMissionUnlockShown.Send(new MissionEventArgs("mission_1"));
             MessageBus.PveMissionDifficultyUnlockShown.Send(new MissionDifficultyUnlockShownEventArgs("mission_2", MissionDifficulty.Medium));
             var missions = _run.Player.GetReadOnly("Missions")["Missions"];

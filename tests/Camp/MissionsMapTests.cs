@@ -10,6 +10,7 @@ using Terminus.Game.Camp.UI.MissionsMap;
 using Terminus.Game.Camp.UI.UiQuests;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
+using Terminus.Tests.Backend;
 using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.UI;
@@ -145,6 +146,19 @@ namespace Terminus.Tests.Camp
 			Assert.True(map.View("mission_2").Get<Image>("_bossBackgroundImage").gameObject.activeSelf);
 			Assert.Equal(2, map.Stars("mission_1"));
 			Assert.Equal("Missions/Title/mission_2", map.View("mission_2").Get<Localize>("_titleText").Term);
+		}
+
+		[Fact]
+		public void ANewPlayerSeesTheFirstMissionOnTheFirstPage()
+		{
+			using var run = new GameRun();
+			var game = run.RunStart();
+			var map = Create(game);
+			map.Window.Show(Models(game), game, null, null);
+			map.Window.Activate();
+			Assert.NotNull(map.View("mission_1"));
+			Assert.Null(map.View("mission_2"));
+			Assert.Equal((1f, 0f), (map.Alpha(map.Sections[0]), map.Alpha(map.Sections[1])));
 		}
 
 		[Fact]

@@ -42,6 +42,10 @@ namespace Terminus.Tests.Utility
 			Assert.NotSame(shared, renderer.material);
 			Assert.Equal(-1f, renderer.material.GetFloat(SpriteOffsetBehaviour.PropertyNameX), 3);
 			Assert.Equal(-0.5f, renderer.material.GetFloat(SpriteOffsetBehaviour.PropertyNameY), 3);
+			scroll.OffsetSpeed = 0f;
+			scroll.OffsetAmount = -2.7f;
+			EngineHost.RunFrame();
+			Assert.Equal(0.7f, renderer.material.GetFloat(SpriteOffsetBehaviour.PropertyNameY), 3);
 
 			var offset = Scene.Add<LocalOffsetBehavior>("label");
 			offset.transform.localPosition = new Vector3(9, 9, 5);
@@ -84,6 +88,8 @@ namespace Terminus.Tests.Utility
 			var first = Scenes.GetActiveScene();
 			var renderer = Scene.Add<SpriteRenderer>("prop");
 			renderer.gameObject.AddComponent<Animator>();
+			var hidden = Scene.Add<SpriteRenderer>("shadow", renderer.transform);
+			hidden.enabled = false;
 			var behaviour = renderer.gameObject.AddComponent<RenderOnlyInActiveSceneBehaviour>();
 			Scenes.LoadScene("second", UnityEngine.SceneManagement.LoadSceneMode.Additive);
 			var second = Scenes.GetSceneByName("second");
@@ -95,6 +101,7 @@ namespace Terminus.Tests.Utility
 			Scenes.SetActiveScene(first);
 			Assert.True(renderer.enabled);
 			Assert.True(renderer.GetComponent<Animator>().enabled);
+			Assert.False(hidden.enabled);
 		}
 	}
 }

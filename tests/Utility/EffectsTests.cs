@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Terminus.Utility;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,6 +54,26 @@ namespace Terminus.Tests.Utility
 			onButton.Amount = 1f;
 			EngineHost.RunFrame();
 			Assert.Equal(1f, target.material.GetFloat(Amount));
+		}
+
+		[Fact]
+		public void EffectsTurnedOffBeforeTheirMaterialIsBuiltLogNothing()
+		{
+			EngineHost.Reset();
+			var logged = new List<string>();
+			Application.LogCallback log = (message, stack, type) => logged.Add(message);
+			Application.logMessageReceived += log;
+			try
+			{
+				var bare = Scene.Add<Transform>("bare").gameObject.AddComponent<GrayscaleEffect>();
+				Assert.False(bare.enabled);
+				Scene.Add<Image>("icon").gameObject.AddComponent<ShaderEffectAmount>().enabled = false;
+			}
+			finally
+			{
+				Application.logMessageReceived -= log;
+			}
+			Assert.Empty(logged);
 		}
 
 		[Fact]
