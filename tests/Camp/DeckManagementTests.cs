@@ -9,6 +9,7 @@ using Terminus.Game.Camp.UI.Card;
 using Terminus.Game.Camp.UI.DeckManagement;
 using Terminus.Game.Messages;
 using Terminus.Game.SaveLoad;
+using Terminus.Tests.Backend;
 using Terminus.Tests.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -81,6 +82,47 @@ namespace Terminus.Tests.Camp
 		}
 
 		private static bool Active(Component c, string field) => c.Get<GameObject>(field).activeSelf;
+
+		private static void Click(Component c) => ((IPointerClickHandler) c).OnPointerClick(new PointerEventData(null));
+
+		private static UiDeckManagementCardBehavior[] Cards(UiDeckManagementSceenBehaviour screen, string root) =>
+			screen.Get<Transform>(root).GetComponentsInChildren<UiDeckManagementCardBehavior>();
+
+		private static UiDeckManagementSceenBehaviour Screen(GameObject root)
+		{
+			var screen = Build.Add<UiDeckManagementSceenBehaviour>(root, "Screen");
+			var filters = new[] { "gray", "ekonia", "berkana" }.Select(n =>
+			{
+				var f = Build.Add<UiDeckManagementFilterView>(screen, n);
+				(f.AmountText, f.Toggle) = (Text(f, "Amount"), Build.Add<Toggle>(f, "Toggle"));
+				return f;
+			}).ToList();
+			return screen.Set("_cardTemplate", Card(screen)).Set("_unitsDeckRoot", Child(screen, "UnitsDeck").transform)
+				.Set("_cardsDeckRoot", Child(screen, "CardsDeck").transform).Set("_collectionRoot", Child(screen, "Collection").transform)
+				.Set("_filters", filters).Set("_tooltip", Tooltip(screen));
+		}
+
+		private static UiDeckManagementSceenBehaviour Sandbox()
+		{
+			var root = Root();
+			root.AddComponent<UiDeckManagementSandbox>();
+			var screen = Screen(root);
+			root.SetActive(true);
+			Assert.True(EngineHost.RunUntil(() => screen.Game != null, 10));
+			return screen;
+		}
+
+		/// <summary>
+		/// The screen on the loaded game, with the camp's handlers joined as the sandbox joins them.
+		/// </summary>
+		private static UiDeckManagementSceenBehaviour Loaded(GameRun run)
+		{
+			var screen = Activate(Screen(Root()));
+			CampGameLogic.InitMessageHandlers();
+			CampGameLogic.Set(run.Start.GameStateManager);
+			screen.Show(run.Game, needOpen: false);
+			return screen;
+		}
 
 		[Fact]
 		public void CardShowsStateUnitOrNameFocusesOnChangeAndReportsClicks()
@@ -241,26 +283,88 @@ namespace Terminus.Tests.Camp
 		{
 			Build.Reset();
 			PlayerPrefs.SetString("Settings", "{\"Language\":\"ru\"}");
-			var root = Root();
-			var sandbox = root.AddComponent<UiDeckManagementSandbox>();
-			var screen = Build.Add<UiDeckManagementSceenBehaviour>(root, "Screen");
-			var deck = Child(screen, "Deck").transform;
-			var collection = Child(screen, "Collection").transform;
-			var filters = new[] { "gray", "ekonia", "berkana" }.Select(n => { var f = Build.Add<UiDeckManagementFilterView>(screen, n); f.AmountText = Text(f, "Amount"); return f; }).ToList();
-			var tooltip = Tooltip(screen);
-			screen.Set("_cardTemplate", Card(screen)).Set("_unitsDeckRoot", deck).Set("_collectionRoot", collection)
-				.Set("_filters", filters).Set("_tooltip", tooltip);
-			root.SetActive(true);
-			Assert.True(EngineHost.RunUntil(() => screen.Game != null, 10));
+			var screen = Sandbox();
 
 			Assert.Equal("ru", LocalizationManager.CurrentLanguageCode);
-			var deckCards = deck.GetComponentsInChildren<UiDeckManagementCardBehavior>();
+			var deckCards = Cards(screen, "_unitsDeckRoot");
 			Assert.Equal(new[] { "thorn_1", "gleda_1", "gleda_2", "gleda_3", "bret_1", "bret_2", "bret_3", "blance_1" }, deckCards.Select(c => c.Id));
-			Assert.Equal(8, collection.GetComponentsInChildren<UiDeckManagementCardBehavior>().Length);
-			Assert.Equal(new[] { "2", "3", "3" }, filters.Select(f => f.AmountText.text));
+			Assert.Equal(8, Cards(screen, "_collectionRoot").Length);
+			Assert.Equal(new[] { "2", "3", "3" }, screen.Get<List<UiDeckManagementFilterView>>("_filters").Select(f => f.AmountText.text));
 
-			((IPointerClickHandler) deckCards[4]).OnPointerClick(new PointerEventData(null));
-			Assert.Equal("Cards/Title/bret", tooltip.Get<UiDeckManagementCardBehavior>("_card").Get<Localize>("_titleText").Term);
+			Click(deckCards[4]);
+			Assert.Equal("Cards/Title/bret", screen.Get<UiDeckManagementCardTooltipBehaviour>("_tooltip").Get<UiDeckManagementCardBehavior>("_card").Get<Localize>("_titleText").Term);
+		}
+
+		[Fact]
+		public void AssignPutsTheChosenUnitAndSupportIntoTheTappedSlotsAndTheServerStoresBothDecks()
+		{
+			using var run = new GameRun();
+			var game = run.RunStart();
+			game.Cards.AddRange(new[] { new CardState { Id = "flit_1", TechnicalName = "flit", Level = 1 }, new CardState { Id = "rit_1", TechnicalName = "rit", Level = 1 } });
+			game.CardsDeck.Add("flit_1");
+			var units = GameRun.Collect(MessageBus.UnitAssignedToSlot);
+			var supports = GameRun.Collect(MessageBus.CardAssignedToSlot);
+			var screen = Loaded(run);
+			var tooltip = screen.Get<UiDeckManagementCardTooltipBehaviour>("_tooltip");
+
+			Click(Cards(screen, "_collectionRoot").Single(c => c.Id == "blance_1"));
+			Assert.False(tooltip.UpgradeButton.gameObject.activeSelf);
+			tooltip.AssignButton.onClick.Invoke();
+			Assert.All(Cards(screen, "_unitsDeckRoot"), c => Assert.True(c.IsFocused));
+			Click(Cards(screen, "_unitsDeckRoot")[1]);
+			Click(Cards(screen, "_collectionRoot").Single(c => c.Id == "rit_1"));
+			tooltip.AssignButton.onClick.Invoke();
+			Click(Cards(screen, "_cardsDeckRoot")[0]);
+
+			Assert.Equal(("blance_1", 1, "rit_1", 0), (units.Single().CardId, units.Single().SlotIndex, supports.Single().CardId, supports.Single().SlotIndex));
+			Assert.Equal(new[] { "thorn_1", "blance_1", "bret_1" }, Cards(screen, "_unitsDeckRoot").Select(c => c.Id));
+			Assert.Equal(new[] { "rit_1" }, Cards(screen, "_cardsDeckRoot").Select(c => c.Id));
+			Assert.Equal(new[] { "thorn_1", "blance_1", "bret_1" }, run.Player.ServerData["UnitsDeck"].ToObject<string[]>());
+			Assert.Equal(new[] { "rit_1" }, run.Player.ServerData["CardsDeck"].ToObject<string[]>());
+		}
+
+		[Fact]
+		public void ShowingANewCardsInfoClearsItsMark()
+		{
+			using var run = new GameRun();
+			run.RunStart();
+			var bret = Cards(Loaded(run), "_unitsDeckRoot").Single(c => c.Id == "bret_1");
+			Assert.True(Active(bret, "_notify"));
+
+			Click(bret);
+			Assert.False(Active(bret, "_notify"));
+			Assert.False(run.Game.Cards.Single(c => c.Id == "bret_1").IsNew);
+			Assert.Contains("bret", run.Player.ClientData["KnownCards"].ToObject<string[]>());
+		}
+
+		[Fact]
+		public void AToggledFilterShowsOnlyItsCategoryInTheCollection()
+		{
+			Build.Reset();
+			var screen = Sandbox();
+			var ekonia = screen.Get<List<UiDeckManagementFilterView>>("_filters")[1];
+
+			Click(ekonia.Toggle);
+			Assert.Equal(new[] { "ekonia", "ekonia", "ekonia" }, Cards(screen, "_collectionRoot").Select(c => c.Category.ToString()));
+			Click(ekonia.Toggle);
+			Assert.Equal(8, Cards(screen, "_collectionRoot").Length);
+		}
+
+		[Fact]
+		public void TheTooltipOpensAgainAfterAClose()
+		{
+			Build.Reset();
+			var screen = Sandbox();
+			var tooltip = screen.Get<UiDeckManagementCardTooltipBehaviour>("_tooltip");
+
+			Click(Cards(screen, "_unitsDeckRoot")[0]);
+			Click(tooltip);
+			EngineHost.RunFrames(60);
+			var group = tooltip.GetComponent<CanvasGroup>();
+			Assert.Equal(0f, group.alpha);
+			Click(Cards(screen, "_unitsDeckRoot")[4]);
+			EngineHost.RunFrames(60);
+			Assert.Equal((1f, true), (group.alpha, group.blocksRaycasts));
 		}
 	}
 }
