@@ -98,8 +98,6 @@ namespace Terminus.Tests.Backend
                 var message = field.GetValue(null);
                 message.GetType().GetField("Receive", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(message, null);
             }
-            // The camp's handlers go with the buses, so its next InitMessageHandlers wires them again.
-            typeof(Terminus.Game.Camp.CampGameLogic).GetField("_handlersInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         }
 
         public void Dispose()

@@ -113,13 +113,11 @@ namespace Terminus.Tests.Camp
 		}
 
 		/// <summary>
-		/// The screen on the loaded game, with the camp's handlers joined as the sandbox joins them.
+		/// The screen on the loaded game, whose start has joined the camp's handlers.
 		/// </summary>
 		private static UiDeckManagementSceenBehaviour Loaded(GameRun run)
 		{
 			var screen = Activate(Screen(Root()));
-			CampGameLogic.InitMessageHandlers();
-			CampGameLogic.Set(run.Start.GameStateManager);
 			screen.Show(run.Game, needOpen: false);
 			return screen;
 		}
