@@ -4,6 +4,7 @@ using Terminus.Core;
 using Terminus.Core.Effects;
 using Terminus.Game.Messages;
 using Terminus.Game.Unity;
+using TMPro;
 using UnityEngine;
 using Xunit;
 using static Terminus.Tests.Battle.Hud;
@@ -174,6 +175,25 @@ namespace Terminus.Tests.Battle
 			EngineHost.RunFrames(30);
 			Assert.False(h.hud.IsShowingTooltip);
 			Assert.False(h.top.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void ADealtCardShowsItsTitleAndLevel()
+		{
+			var h = Dealt();
+			var card = h.Hand(h.units)[0];
+			Assert.Equal(("Ens Warrior", "2"), (Child(card, "title").GetComponent<TextMeshProUGUI>().text, Child(card, "level").GetComponent<TextMeshProUGUI>().text));
+		}
+
+		[Fact]
+		public void TheTooltipShowsTheUnitsDescriptionAndStats()
+		{
+			var h = Dealt();
+			h.unit.visual = "bret";
+			h.unit.stat[Stat.ToStat("resist")].value = 1;
+			h.hud.ShowTooltip(h.unit);
+			Assert.Equal("Holds the line, <color=#E0A040>tough</color>\n<color=#E0A040>Resist 1</color>\n",
+				Child(h.top, "Effects").GetComponentInChildren<TextMeshProUGUI>().text.Replace("\r", ""));
 		}
 
 		[Fact]

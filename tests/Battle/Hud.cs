@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using I2.Loc;
 using Terminus.Core;
 using Terminus.Core.Configs;
 using Terminus.Core.Helper;
@@ -8,7 +9,9 @@ using Terminus.Game;
 using Terminus.Game.Battle.UI;
 using Terminus.Game.Camp.UI;
 using Terminus.Game.Unity;
+using Terminus.Tests.Camp;
 using Terminus.Tests.Utility;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using static Terminus.Tests.Battle.Scene;
@@ -50,7 +53,8 @@ namespace Terminus.Tests.Battle
 			units = Go("units", root.transform);
 			items = Go("items", root.transform);
 			var templates = Go("templates", root.transform);
-			var use = Add<UIUseCardBase>("use", templates.transform, false).Set("_card", Add<UICardView>("view"));
+			var use = Add<UIUseCardBase>("use", templates.transform, false);
+			use.Set("_card", CardView(use.transform));
 			legend = Go("legend", root.transform);
 			Go("panel", legend.transform);
 			hud = root.AddComponent<GameHud>()
@@ -73,7 +77,7 @@ namespace Terminus.Tests.Battle
 		static UiBattleCardTooltipBehaviour Tooltip(Transform parent)
 		{
 			var tooltip = Add<UiBattleCardTooltipBehaviour>("tooltip", parent, false);
-			tooltip.Set("_closeButton", Add<Button>("close", tooltip.transform));
+			tooltip.Set("_closeButton", Add<Button>("close", tooltip.transform)).Set("_cardInfo", DeckManagementTests.Info(tooltip));
 			tooltip.gameObject.SetActive(true);
 			return tooltip;
 		}
@@ -100,13 +104,24 @@ namespace Terminus.Tests.Battle
 			var card = go.AddComponent<GameHudUnitCard>();
 			var faces = Add<UiSwitchBehaviour>("faces", go.transform);
 			faces.Set("_items", new[] { Go("back", faces.transform), Go("face", faces.transform) });
-			return card.Set("_card", Add<UICardView>("view", go.transform))
+			return card.Set("_card", CardView(go.transform))
 				.Set("_cardFaceSwitch", faces)
 				.Set("_enableOnSelect", Go("select", go.transform))
 				.Set("_enableOnFocus", Go("focus", go.transform))
 				.Set("_disableOnFocus", Go("unfocused", go.transform))
 				.Set("_enableOnHighlight", Go("highlight", go.transform))
 				.Set("_trigger", go.AddComponent<InputTrigger>());
+		}
+
+		/// <summary>
+		/// A card face: its image, title and level.
+		/// </summary>
+		static UICardView CardView(Transform parent)
+		{
+			var view = Add<UICardView>("view", parent);
+			return view.Set("_image", Add<Image>("image", view.transform))
+				.Set("_title", Add<TextMeshProUGUI>("title", view.transform).gameObject.AddComponent<Localize>())
+				.Set("_level", Add<TextMeshProUGUI>("level", view.transform));
 		}
 
 		public static UnitCard Card(string techName, CardPresetType type) =>

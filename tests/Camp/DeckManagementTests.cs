@@ -51,11 +51,7 @@ namespace Terminus.Tests.Camp
 		internal static UiDeckManagementCardTooltipBehaviour Tooltip(Component parent)
 		{
 			var tooltip = Build.Add<UiDeckManagementCardTooltipBehaviour>(parent, "Tooltip");
-			var info = Build.Add<UiCardInfoView>(tooltip, "Info");
-			var tag = Build.Add<UiDeckManagementCardTooltipTagView>(Child(info, "Tags").transform, "Tag");
-			tag.Set("_tagLocalize", Build.Add<Localize>(tag, "Text"));
-			info.Set("_tagTemplate", tag).Set("_speedText", Build.Add<Localize>(Child(info, "Speed").transform, "Text"))
-				.Set("_rangeText", Build.Add<Localize>(Child(info, "Range").transform, "Text")).Set("_effectsText", Text(Child(info, "Effects").transform, "Text"));
+			var info = Info(tooltip);
 			var experience = Build.Add<UiCardExpirienceView>(tooltip, "Experience");
 			experience.Set("_bar", Build.Add<Image>(experience, "Bar")).Set("_text", Text(experience, "Text"));
 			var effect = Build.Add<UiSliderCycledEffect>(tooltip, "Effect");
@@ -64,6 +60,15 @@ namespace Terminus.Tests.Camp
 				.Set("_assignButton", Build.Add<Button>(tooltip, "Assign")).Set("_closeButtons", new[] { Build.Add<Button>(tooltip, "Close") })
 				.Set("_upgradeEffect", effect).Set("_upgradeArrowTransform", Build.Add<RectTransform>(tooltip, "Arrow"))
 				.Set("_expirience", experience).Set("_useless", Build.Add<CanvasGroup>(tooltip, "Useless"));
+		}
+
+		internal static UiCardInfoView Info(Component parent)
+		{
+			var info = Build.Add<UiCardInfoView>(parent, "Info");
+			var tag = Build.Add<UiDeckManagementCardTooltipTagView>(Child(info, "Tags").transform, "Tag");
+			tag.Set("_tagLocalize", Build.Add<Localize>(tag, "Text"));
+			return info.Set("_tagTemplate", tag).Set("_speedText", Build.Add<Localize>(Child(info, "Speed").transform, "Text"))
+				.Set("_rangeText", Build.Add<Localize>(Child(info, "Range").transform, "Text")).Set("_effectsText", Text(Child(info, "Effects").transform, "Text"));
 		}
 
 		private static T Activate<T>(T component) where T : Component
@@ -134,6 +139,17 @@ namespace Terminus.Tests.Camp
 			card.SetClick((c, e) => clicks.Add(c));
 			((IPointerClickHandler) card).OnPointerClick(new PointerEventData(null));
 			Assert.Equal(new[] { card }, clicks);
+		}
+
+		[Fact]
+		public void AnUnavailableCardIsDrawnGrey()
+		{
+			Build.Reset();
+			var card = Activate(Card(Root().transform));
+			card.Show("thorn", isAvailable: false);
+			Assert.All(card.GetComponentsInChildren<Image>(true), i => Assert.Equal(1f, i.material.GetFloat("_EffectAmount")));
+			card.Show("thorn");
+			Assert.Equal(0f, card.Get<Image>("_portraitImage").material.GetFloat("_EffectAmount"));
 		}
 
 		[Fact]

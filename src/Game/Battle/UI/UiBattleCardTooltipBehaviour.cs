@@ -1,17 +1,19 @@
 using System;
 using Terminus.Core;
 using Terminus.Extensions;
+using Terminus.Game.Camp.UI.DeckManagement;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Terminus.Game.Battle.UI
 {
     /// <summary>
-    /// The info panel of a unit or a card in the battle. Its close button calls OnClose.
+    /// The info panel of a unit or a card in the battle, drawn by its card info. Its close button calls OnClose.
     /// </summary>
     public sealed class UiBattleCardTooltipBehaviour : MonoBehaviour
     {
         [SerializeField] private Button _closeButton = null;
+        [SerializeField] private UiCardInfoView _cardInfo = null;
 
         public Action OnClose;
 
@@ -32,12 +34,14 @@ namespace Terminus.Game.Battle.UI
         {
             Unit = unit;
             Card = null;
+            _cardInfo.Show(unit);
         }
 
         public void Show(UnitCard card)
         {
             Card = card;
             Unit = null;
+            _cardInfo.Show(card.techName, card.level);
         }
 
         /// <summary>

@@ -1,12 +1,20 @@
+using I2.Loc;
+using Terminus.Extensions;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Terminus.Game.Camp.UI
 {
     /// <summary>
-    /// The face of a card: which card at which level.
+    /// The face of a card: its image, title and level.
     /// </summary>
     public class UICardView : MonoBehaviour
     {
+        [SerializeField] private Image _image = null;
+        [SerializeField] private Localize _title = null;
+        [SerializeField] private TextMeshProUGUI _level = null;
+
         public string TechName { get; private set; }
         public int Level { get; private set; }
 
@@ -14,6 +22,9 @@ namespace Terminus.Game.Camp.UI
         {
             TechName = techName;
             Level = level;
+            _image.ShowCardImage(techName);
+            _title.ShowCardTitle(techName);
+            _level.text = level.ToString();
         }
     }
 }

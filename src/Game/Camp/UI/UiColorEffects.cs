@@ -5,13 +5,14 @@ using UnityEngine.UI;
 namespace Terminus.Game.Camp.UI
 {
     /// <summary>
-    /// Darkens every graphic under this object by tinting its canvas renderer; also keeps how grey
-    /// they are drawn and a material that may override theirs.
+    /// Darkens every graphic under this object by tinting its canvas renderer, and greys them by the
+    /// _EffectAmount of one material they all share (a copy of an override material, or the grayscale one).
     /// </summary>
     public class UiColorEffects : MonoBehaviour
     {
         private Tweener _darken;
         private Tweener _greyscale;
+        private Material _material;
 
         public float DarkenAmount { get; private set; }
         public float GreyscaleAmount { get; private set; }
@@ -31,13 +32,13 @@ namespace Terminus.Game.Camp.UI
         public Tweener DoGreyscaleAmount(float amount, float duration = 0.25f)
         {
             _greyscale?.Kill();
-            return _greyscale = DOTween.To(() => GreyscaleAmount, a => GreyscaleAmount = a, amount, duration).SetTarget(this);
+            return _greyscale = DOTween.To(() => GreyscaleAmount, ApplyGreyscale, amount, duration).SetTarget(this);
         }
 
         public void SetGreyscaleAmountImmediate(float amount)
         {
             _greyscale?.Kill();
-            GreyscaleAmount = amount;
+            ApplyGreyscale(amount);
         }
 
         public void SetImmediate(float greyscale, float darken)
@@ -48,8 +49,8 @@ namespace Terminus.Game.Camp.UI
 
         public void SetOverrideMaterial(Material material)
         {
-            foreach (var graphic in GetComponentsInChildren<Graphic>(true))
-                graphic.material = material;
+            _material = new Material(material);
+            ApplyGreyscale(GreyscaleAmount);
         }
 
         /// <summary>
@@ -57,7 +58,17 @@ namespace Terminus.Game.Camp.UI
         /// </summary>
         public void SetDirty()
         {
+            ApplyGreyscale(GreyscaleAmount);
             ApplyDarken(DarkenAmount);
+        }
+
+        private void ApplyGreyscale(float amount)
+        {
+            GreyscaleAmount = amount;
+            if (_material == null) _material = new Material(Shader.Find("Terminus/UI/Grayscale"));
+            _material.SetFloat("_EffectAmount", amount);
+            foreach (var graphic in GetComponentsInChildren<Graphic>(true))
+                graphic.material = _material;
         }
 
         private void ApplyDarken(float amount)
