@@ -49,7 +49,7 @@ namespace Terminus.Game.Camp.UI
 
         public void SetOverrideMaterial(Material material)
         {
-            _material = new Material(material);
+            SetMaterial(new Material(material));
             ApplyGreyscale(GreyscaleAmount);
         }
 
@@ -59,16 +59,25 @@ namespace Terminus.Game.Camp.UI
         public void SetDirty()
         {
             ApplyGreyscale(GreyscaleAmount);
+            SetMaterial(_material);
             ApplyDarken(DarkenAmount);
         }
 
         private void ApplyGreyscale(float amount)
         {
             GreyscaleAmount = amount;
-            if (_material == null) _material = new Material(Shader.Find("Terminus/UI/Grayscale"));
+            if (_material == null) SetMaterial(new Material(Shader.Find("Terminus/UI/Grayscale")));
             _material.SetFloat("_EffectAmount", amount);
+        }
+
+        /// <summary>
+        /// Gives every graphic under this object the shared material; the greyscale then only sets its amount.
+        /// </summary>
+        private void SetMaterial(Material material)
+        {
+            _material = material;
             foreach (var graphic in GetComponentsInChildren<Graphic>(true))
-                graphic.material = _material;
+                graphic.material = material;
         }
 
         private void ApplyDarken(float amount)
