@@ -19,6 +19,11 @@ namespace Terminus.Game
         public PlayFabLogic PlayFabLogic { get; private set; }
 
         /// <summary>
+        /// One logic for the process: a reboot loads this scene again, and its handlers on the static buses stay.
+        /// </summary>
+        private static PlayFabLogic _playFabLogic;
+
+        /// <summary>
         /// True once the start has run to its end, whether the game loaded or not.
         /// </summary>
         public bool IsFinished { get; private set; }
@@ -27,8 +32,13 @@ namespace Terminus.Game
         {
             LocalizeUtility.InitializeI2();
             GameStateManager = new GameStateManager();
-            PlayFabLogic = new PlayFabLogic(new ScenesLoader());
-            PlayFabLogic.InitMessageHandlers();
+            if (_playFabLogic == null)
+            {
+                _playFabLogic = new PlayFabLogic(new ScenesLoader());
+                _playFabLogic.InitMessageHandlers();
+            }
+
+            PlayFabLogic = _playFabLogic;
             CampGameLogic.InitMessageHandlers();
             CampGameLogic.Set(GameStateManager);
             StartCoroutine(Load());

@@ -87,11 +87,12 @@ namespace Terminus.Tests.Backend
         private void OnLog(string condition, string stackTrace, LogType type) => Log.Add(condition);
 
         /// <summary>
-        /// The buses are static, as in the engine, where every run starts with them empty and the camp's
-        /// handlers not yet wired.
+        /// The buses are static, as in the engine, where every run starts with them empty and neither the camp's
+        /// handlers nor the start's logic wired.
         /// </summary>
         private static void ClearBus(Type bus)
         {
+            typeof(GameStart).GetField("_playFabLogic", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(CampGameLogic).GetField("_handlersInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             foreach (var field in bus.GetFields(BindingFlags.Public | BindingFlags.Static))
             {

@@ -118,6 +118,22 @@ namespace Terminus.Tests.Backend
         }
 
         [Fact]
+        public void After_a_reboot_one_purchase_makes_one_server_call_and_takes_its_price_once()
+        {
+            using var run = new GameRun();
+            run.RunStart();
+            run.Start.PlayFabLogic.DisplayRebootMessageBox();
+            Scene.Answer("Reboot/LoginReboot", "CommonUI/OK").onClick.Invoke();
+            Assert.True(run.Start == null);
+            run.RunStart();
+
+            MessageBus.ShopPurchaseRequest.Send(new ShopPurchaseRequestMessageArgs("item_gold"));
+
+            Assert.Single(run.Calls("PurchaseShopItem"));
+            Assert.Equal(40, run.Player.Currency("ST"));
+        }
+
+        [Fact]
         public void A_low_client_version_shows_the_store_box_and_keeps_the_game_flagged()
         {
             using var run = new GameRun();
