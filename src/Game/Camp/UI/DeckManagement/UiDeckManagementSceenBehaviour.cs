@@ -34,11 +34,8 @@ namespace Terminus.Game.Camp.UI.DeckManagement
 			Game = game;
 			_cardsFactory.Recycle(_cards);
 
-			var unitsDeck = game.UnitsDeck.Select(id => game.Cards.Find(c => c.Id == id)).Where(c => c != null).ToList();
-			unitsDeck.ForEach(card => ShowCard(card, _unitsDeckRoot));
-			var cardsDeck = game.CardsDeck.Select(id => game.Cards.Find(c => c.Id == id)).Where(c => c != null).ToList();
-			cardsDeck.ForEach(card => ShowCard(card, _cardsDeckRoot));
-			var collection = game.Cards.Where(c => !unitsDeck.Contains(c) && !cardsDeck.Contains(c)).ToList();
+			var deck = ShowDeck(game.UnitsDeck, _unitsDeckRoot).Concat(ShowDeck(game.CardsDeck, _cardsDeckRoot)).ToList();
+			var collection = game.Cards.Where(c => !deck.Contains(c)).ToList();
 			collection.ForEach(card => ShowCard(card, _collectionRoot));
 
 			_filters.ForEach(filter => filter.Amount = collection.Count(c => ConfigDataProvider.GetCategory(c.TechnicalName).ToString() == filter.Category));
@@ -52,6 +49,13 @@ namespace Terminus.Game.Camp.UI.DeckManagement
 			{
 				gameObject.ShowImmediate();
 			}
+		}
+
+		private List<CardState> ShowDeck(List<string> ids, Transform root)
+		{
+			var deck = ids.Select(id => Game.Cards.Find(c => c.Id == id)).Where(c => c != null).ToList();
+			deck.ForEach(card => ShowCard(card, root));
+			return deck;
 		}
 
 		private void ShowCard(CardState card, Transform root)
