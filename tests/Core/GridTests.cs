@@ -43,6 +43,7 @@ namespace Terminus.Tests.Core
 
 			var cross = new IntCross(V(0, 0), new IntBounds(1, 2));
 			Assert.Equal(8, cross.GetPositions().Count());
+			Assert.False(new IntCross(V(0, 0), new IntBounds(0, 2)).Contains(V(0, 9)));
 			Assert.Equal((false, false, true), (cross.Contains(V(0, 0)), cross.Contains(V(1, 1)), cross.Contains(V(0, -2))));
 
 			var frame = new IntFrame(V(0, 0), 1, 1);

@@ -29,8 +29,8 @@ namespace Terminus.Tests.Core
 			Assert.Equal(1002, collector.Filter("cards_given").Single().stat);
 			Assert.Equal(4, collector.Filter(null, 1).Count());
 
-			// a unit acting on itself counts as target and as caster
-			Assert.Equal(4, collector.Collapse(w, 1).delta);
+			// the unit's own drain heals once, and its hits on the archer
+			Assert.Equal(-4, collector.Collapse(w, 1).delta);
 			Assert.Equal(-4, all.Collapse(1).delta);
 
 			var merged = all.SafeCollapse();

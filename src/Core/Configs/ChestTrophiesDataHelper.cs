@@ -3,6 +3,7 @@ using System.Linq;
 using Terminus.Core.Configs;
 using Terminus.Core.Helper;
 
+#if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE
 namespace Terminus.Core.Configs
 {
 	public class ChestTrophiesDataHelper
@@ -101,3 +102,4 @@ namespace Terminus.Core.Configs
 		
 	}
 }
+#endif // #if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE

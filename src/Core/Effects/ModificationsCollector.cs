@@ -116,8 +116,8 @@ namespace Terminus.Core.Effects
 		}
 
 		/// <summary>
-		/// Counts entries where the unit is the caster as well as the target, so one where a unit
-		/// acts on itself is added twice.
+		/// Sums the entries where the unit is the target and those it cast on other units; one where
+		/// a unit acts on itself is counted once.
 		/// </summary>
 		public ModificationParam Collapse(Unit target, int stat)
 		{
@@ -126,9 +126,9 @@ namespace Terminus.Core.Effects
 			{
 				result.Add(param);
 			}
-			foreach (ModificationParam param in modifications.Where(t => t.caster == target && t.stat == stat))
+			foreach (ModificationParam param in modifications.Where(t => t.caster == target && t.target != target && t.stat == stat))
 			{
-				result.Add(param);
+				result.delta += param.delta;
 			}
 			return result;
 		}

@@ -2,6 +2,7 @@ using System;
 using Terminus.Core.Configs;
 using Terminus.UnitySerialization;
 
+#if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE
 namespace Terminus.Core.UnitySerialization
 {
     /// <summary>
@@ -59,3 +60,4 @@ namespace Terminus.Core.UnitySerialization
         }        
     }
 }
+#endif // #if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE

@@ -1,5 +1,6 @@
 using System;
 using Terminus.UnitySerialization;
+#if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE
 namespace Terminus.Core.UnitySerialization
 {
 /// <summary>
@@ -71,3 +72,4 @@ public sealed class ListProxyChestTrophyDataProxy : ListProxy<ChestTrophyDataPro
     }
 }
 }
+#endif // #if UNITY_EDITOR || NIL_GUI_TREE_VALIDATE

@@ -54,9 +54,9 @@ namespace Terminus.Core.Helper.Shapes
 
         public static bool Contains(IntBounds bounds, IntVector2 v)
         {
-            // Either part is enough because one part of an aligned offset is 0. So when bounds.Min
-            // > 0 the center itself is kept only if 0 falls in bounds.
-            return bounds.Contains(v.x) || bounds.Contains(v.y);
+            // One part of an aligned offset is 0, so their sum is its length along the line. So when
+            // bounds.Min > 0 the center itself is kept only if 0 falls in bounds.
+            return bounds.Contains(v.x + v.y);
         }
     }
 }
