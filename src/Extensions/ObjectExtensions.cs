@@ -115,10 +115,9 @@ namespace Terminus.Extensions
 
                 if(recursive)
                 {
-                    // true includes inactive children. GetComponentInChildren also checks the root
-                    // itself and returns just one component, so only that one is tested against
-                    // the filter.
-                    var components = rootObject.GetComponentInChildren<T>(true);
+                    // true includes inactive children. GetComponentsInChildren also checks the root
+                    // itself; the first component in the hierarchy that passes the filter is taken.
+                    var components = rootObject.GetComponentsInChildren<T>(true).FirstOrDefault(c => filter(c));
                     if(CheckComponent(filter, components))
                     {
                         return components;
@@ -151,7 +150,7 @@ namespace Terminus.Extensions
             {
                 // Without an includeInactive argument only components on active objects are
                 // collected, unlike the recursive single search above.
-                components.AddRange(rootObject.GetComponentsInChildren<T>());
+                components.AddRange(rootObject.GetComponentsInChildren<T>().Where(c => filter == null || filter(c)));
             }
 
             return components;

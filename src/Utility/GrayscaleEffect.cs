@@ -75,6 +75,11 @@ namespace Terminus.Utility
             }
         }
 
+        private void OnDestroy()
+        {
+            Destroy(_material);
+        }
+
         private bool IsRendererPresent()
         {
             return FindTarget();

@@ -17,9 +17,9 @@ namespace Terminus.Utility
         private void LateUpdate()
         {
             var delta = AnglesPerSecond * Time.deltaTime * Scale;
-            // Adds the per-frame delta to current Euler angles, scaled per axis, so a zero axis in
+            // Turns the current rotation by the per-frame delta, scaled per axis, so a zero axis in
             // Scale does not spin.
-            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles + delta);
+            transform.localRotation *= Quaternion.Euler(delta);
         }
     }
 }

@@ -28,6 +28,19 @@ namespace Terminus.Tests.Utility
 		}
 
 		[Fact]
+		public void LocalRotationSpinsOnXPastNinetyDegrees()
+		{
+			EngineHost.Reset();
+			var spinner = Scene.Add<LocalRotationBehaviour>("gear");
+			spinner.AnglesPerSecond = 180f;
+			spinner.Scale = new Vector3(1, 0, 0);
+			EngineHost.RunFrame();
+			var before = spinner.transform.localRotation;
+			EngineHost.RunFrames(60);
+			Assert.True(spinner.transform.localRotation == before * Quaternion.Euler(180f, 0, 0));
+		}
+
+		[Fact]
 		public void SpriteOffsetScrollsAClonedMaterialAndLocalOffsetKeepsZ()
 		{
 			EngineHost.Reset();

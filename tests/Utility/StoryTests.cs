@@ -31,15 +31,15 @@ namespace Terminus.Tests.Utility
 			};
 
 			var curve = sampler.GetCurve();
-			Assert.Equal(2.25f, curve.Length, 4);
+			Assert.Equal(3f, curve.Length, 4);
 			Assert.Equal(10f, curve.Start.x, 4);
 			Assert.Equal(11f, curve.Evaluate(1f).x, 4);
-			Assert.Equal(12.25f, curve.Evaluate(99f).x, 4);
+			Assert.Equal(13f, curve.Evaluate(99f).x, 4);
 			Assert.Equal(new Vector3(11.5f, 0, 0), curve.EvaluateClosest(new Vector3(11.6f, 5, 0)));
 
 			sampler.Flip = true;
 			sampler.SampleCurves();
-			Assert.Equal(12.25f, sampler.GetCurve().Start.x, 4);
+			Assert.Equal(13f, sampler.GetCurve().Start.x, 4);
 		}
 
 		[Fact]

@@ -24,9 +24,8 @@ namespace Terminus.Story.TravelMap
 
         private List<Vector3> SamplePositions()
         {
-            // Every curve is sampled at t = 0 up to but excluding 1, so each curve's end point is
-            // left out; chained curves that share endpoints are not doubled, but the last curve's
-            // end point is never sampled.
+            // Every curve is sampled at t = 0 up to but excluding 1, so chained curves that share
+            // endpoints are not doubled; the last curve's end point is added after the loop.
             var samples = new List<Vector3>(SamplesPerCurve * Curves.Length);
 
             float samples_per_curve = SamplesPerCurve;
@@ -42,6 +41,8 @@ namespace Terminus.Story.TravelMap
                     samples.Add(sample);
                 }
             }
+
+            if (Curves.Length > 0) samples.Add(Curves[Curves.Length - 1].Evaluate(1));
 
             // Reversing makes the path run from the last curve to the first.
             if (Flip) samples.Reverse();

@@ -36,8 +36,16 @@ namespace Terminus.Assets.Scripts.Extensions
 			texture2D.ReadPixels(new Rect(Vector2.zero, ScreenSize), 0, 0);
 			// Restores the previous active target so later rendering is unaffected.
 			RenderTexture.active = oldRenderTexture;
-			System.IO.File.WriteAllBytes(FilePath, texture2D.EncodeToPNG());
-			renderCamera.gameObject.Destroy(true);
+			try
+			{
+				System.IO.File.WriteAllBytes(FilePath, texture2D.EncodeToPNG());
+			}
+			finally
+			{
+				DestroyImmediate(renderCamera.targetTexture);
+				DestroyImmediate(texture2D);
+				renderCamera.gameObject.Destroy(true);
+			}
 		}
 	}
 }
