@@ -30,6 +30,7 @@ namespace TMPro
         private string _text = "";
 
         public SubmitEvent onEndEdit = new SubmitEvent();
+        public SubmitEvent onSubmit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
 
         public string text

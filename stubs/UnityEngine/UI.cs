@@ -51,6 +51,7 @@ namespace UnityEngine
 		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
 			layers[Math.Max(layer, 0)] = new AnimatorStateInfo { hash = stateNameHash, normalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime };
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => layers[layerIndex];
+		public void Update(float deltaTime) { }
 	}
 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PlayFab.ClientModels;
 using Terminus.Core.Configs;
@@ -39,6 +40,22 @@ namespace Terminus.Tests.Backend
             Assert.Equal(0, new Dictionary<string, string> {{"b", "yes"}}.GetInt("b"));
             Assert.False(new Dictionary<string, string> {{"b", "yes"}}.GetBool("b"));
             Assert.True(new Dictionary<string, string> {{"b", "True"}}.GetBool("b"));
+        }
+
+        [Fact]
+        public void A_stored_decimal_reads_and_writes_with_a_point_in_a_comma_region()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.5f, new Dictionary<string, string> {{"f", "1.5"}}.GetFloat("f"));
+                Assert.Equal("2.5", new Dictionary<string, string>().Set("f", 2.5f)["f"]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

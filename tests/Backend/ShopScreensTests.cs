@@ -53,7 +53,7 @@ namespace Terminus.Tests.Backend
             ok.onClick.Invoke();
             Assert.Equal(0, oks);
 
-            input.onEndEdit.Invoke(input.text = "secret");
+            input.onSubmit.Invoke(input.text = "secret");
             EngineHost.RunFrames(60);
             Assert.Equal((1, "secret"), (oks, PlayFabAuthProvider.EmailPassword));
             Assert.False(screen.gameObject.activeSelf);
@@ -63,6 +63,20 @@ namespace Terminus.Tests.Backend
             Assert.Equal("secret", input.text);
             close.onClick.Invoke();
             Assert.Equal((1, 1), (oks, cancels));
+        }
+
+        [Fact]
+        public void Closing_the_password_screen_from_the_field_cancels_without_storing()
+        {
+            var screen = Screen<UiEnterEmailPasswordBehaviour>(out _, out var close);
+            var input = Scene.Add<TMP_InputField>("Input");
+            screen.Set("_input", input).gameObject.SetActive(true);
+            int oks = 0, cancels = 0;
+            screen.Show(new GameState(), () => oks++, () => cancels++);
+
+            input.onEndEdit.Invoke(input.text = "typed");
+            close.onClick.Invoke();
+            Assert.Equal((0, 1, ""), (oks, cancels, PlayFabAuthProvider.EmailPassword));
         }
 
         [Fact]

@@ -149,6 +149,16 @@ namespace Terminus.Tests.Backend
         }
 
         [Fact]
+        public void A_player_record_without_missions_fails_the_start_and_discards_the_game()
+        {
+            using var run = new GameRun();
+            run.Server.PlayerCreated += p => p.ReadOnlyData.Remove("Missions");
+
+            Assert.Null(run.RunStart());
+            Assert.False(run.Logged("Game loaded"));
+        }
+
+        [Fact]
         public void A_refused_login_resets_the_auth_platform_and_discards_the_game()
         {
             using var run = new GameRun();

@@ -67,5 +67,20 @@ namespace Terminus.Tests.Battle
 			card.Show(Card("ens_bandage", CardPresetType.Support), match.team1);
 			Assert.True(card.CanUse());
 		}
+
+		[Fact]
+		public void AReusedCardShowsItsSelectAndFocusOverlaysAgain()
+		{
+			EngineHost.Reset();
+			var card = CardTemplate(null);
+			card.gameObject.SetActive(true);
+			card.Show(Card("ens_warrior", CardPresetType.Unit), null);
+			card.IsSelected = card.IsFocused = true;
+
+			card.Show(Card("ens_bandage", CardPresetType.Support), null);
+			card.IsSelected = card.IsFocused = true;
+			EngineHost.RunFrames(30);
+			Assert.Equal(new[] { 1f, 0f, 1f }, new[] { "focus", "unfocused", "select" }.Select(n => Child(card, n).transform.Alpha()));
+		}
 	}
 }

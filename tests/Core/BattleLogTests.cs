@@ -36,5 +36,18 @@ namespace Terminus.Tests.Core
 			Assert.Equal($"Ability:{nl}", Cast(warrior, archer, warrior.abilities.Single(a => !a.isAwaken)));
 			Assert.Equal("runs -5", BattleLogHelper.GenerateExtraMoveLog(warrior, b.team1));
 		}
+
+		[Fact]
+		public void ChangesFromAnotherUnitGoOnTheirOwnCoatLine()
+		{
+			var b = new Battle();
+			var warrior = b.Add(b.team1, "ens_warrior", 2, 1);
+			var archer = b.Add(b.team2, "ens_archer", 3, 1);
+			var mods = new[] { new ModificationParam(archer, 1, -2, warrior, -2, ""), new ModificationParam(warrior, 1, -1, archer, -1, "") };
+			var nl = Environment.NewLine;
+
+			Assert.Equal($"Ability:{nl}-2 hp{nl}{nl}coat: -1 hp{nl}",
+				BattleLogHelper.GenerateAbilityLog(new ModificationsCollector(mods), warrior, warrior.abilities.Single(a => !a.isAwaken), b.team1));
+		}
 	}
 }

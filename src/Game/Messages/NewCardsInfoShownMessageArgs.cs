@@ -14,7 +14,7 @@ namespace Terminus.Game.Messages
 
         public override string ToString()
         {
-            return $"{nameof(Cards)}: {Cards}";
+            return $"{nameof(Cards)}: {string.Join(", ", Cards)}";
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using PlayFab;
 using PlayFab.ClientModels;
 using Terminus.Core;
@@ -420,9 +421,8 @@ namespace Terminus.Game.PlayFab
             if (dictionary == null) 
                     return result;
             
-            // Parsing uses the current culture, so a decimal separator that differs from the
-            // stored text yields 0.
-            float.TryParse(dictionary.GetValueOrDefault(key.ToString()), out result);
+            // Stored values use a decimal point whatever the device's region.
+            float.TryParse(dictionary.GetValueOrDefault(key.ToString()), NumberStyles.Float, CultureInfo.InvariantCulture, out result);
             return result;
         }
         
@@ -449,10 +449,11 @@ namespace Terminus.Game.PlayFab
 
         /// <summary>
         /// Overwrites any existing key and returns the same dictionary, so calls can be chained.
+        /// Numbers are written with a decimal point, as GetFloat reads them.
         /// </summary>
         public static Dictionary<string, string> Set<T>(this Dictionary<string, string> dictionary, string key, T value)
         {
-            dictionary[key] = value.ToString();
+            dictionary[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
             return dictionary;
         }
     }

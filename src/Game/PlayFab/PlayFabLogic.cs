@@ -1409,9 +1409,9 @@ namespace Terminus.Game.PlayFab
                                                                  .GetPlayerAllInfo(_playerId)
                                                                  .SelectMany(p =>
                                                                              {
-                                                                                 // An exception while applying player data is logged
-                                                                                 // and swallowed, so the session still completes. The
-                                                                                 // game may then hold partially filled state.
+                                                                                 // An exception while applying player data fails the
+                                                                                 // session like any other start-up error, so no
+                                                                                 // partially filled game is kept.
                                                                                  try
                                                                                  {
                                                                                      ProcessPlayerDataAsync(p, gameStateManager);
@@ -1422,7 +1422,7 @@ namespace Terminus.Game.PlayFab
                                                                                  }
                                                                                  catch(Exception e)
                                                                                  {
-                                                                                     UnityEngine.Debug.LogException(e);
+                                                                                     return Observable.Throw<UniRx.Unit>(e);
                                                                                  }
 
                                                                                  return Observable

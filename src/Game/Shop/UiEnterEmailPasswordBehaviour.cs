@@ -82,10 +82,11 @@ namespace Terminus.Game.Shop
 					Close();
 				}
 			});
-			_input.onEndEdit.AddListener((string e) =>
+			_input.onSubmit.AddListener((string e) =>
 			{
-				// Pressing Enter or leaving the field runs the same path as the OK button, so an
-				// empty entry is rejected here too and the screen stays open.
+				// Pressing Enter runs the same path as the OK button, so an empty entry is rejected
+				// here too and the screen stays open. Leaving the field, as a click on close does,
+				// submits nothing.
 				_okButton.onClick?.Invoke();
 			});
 			// Hidden at startup, so the screen appears only through Show, after its callbacks are

@@ -150,6 +150,8 @@ namespace Terminus.Game.Unity
 
         private void ResetStateImmediate()
         {
+            // The flags follow the hidden overlays, so the next select or focus shows them again.
+            _isSelected = _isFocused = false;
             if (_enableOnSelect != null) _enableOnSelect.HideImmediate();
             if (_enableOnFocus != null) _enableOnFocus.HideImmediate();
             if (_disableOnFocus != null) _disableOnFocus.ShowImmediate();

@@ -119,8 +119,9 @@ namespace Terminus.Game.Unity
 
             _capAnimator.Play(CupCloseAnimatorState, 0, 0.0f);
             _capAnimator.speed = 1.0f;
-            // The length is read straight after Play, so it may still be that of the previous
-            // state until the Animator updates.
+            // Play takes effect at the Animator's next update; updating by 0 now makes the length
+            // read below that of the new state.
+            _capAnimator.Update(0.0f);
             this.AfterSeconds(_capAnimator.GetCurrentAnimatorStateInfo(0).length, onComplete);
         }
 
@@ -134,6 +135,7 @@ namespace Terminus.Game.Unity
             
             _capAnimator.Play(CupOpenAnimatorState, 0, 0.0f);
             _capAnimator.speed = 1.0f;
+            _capAnimator.Update(0.0f);
             this.AfterSeconds(_capAnimator.GetCurrentAnimatorStateInfo(0).length, onComplete);
         }
         

@@ -11,7 +11,7 @@ namespace Terminus.Game.Unity.UpgradeHelper
     {
 		public static string GenerateAbilityLog(ModificationsCollector collector, Terminus.Core.Unit caster, Terminus.Core.Ability ability, Terminus.Core.Team playerTeam)
         {
-			AnalizeCollector(collector, out Dictionary<Terminus.Core.Unit, List<Change>> changes, out Dictionary<Terminus.Core.Unit, List<Change>> changesCoat, out Terminus.Core.Unit coatCaster);
+			AnalizeCollector(collector, caster, out Dictionary<Terminus.Core.Unit, List<Change>> changes, out Dictionary<Terminus.Core.Unit, List<Change>> changesCoat, out Terminus.Core.Unit coatCaster);
 
 			var builder = new StringBuilder();
 			if (ability.isAwaken)
@@ -87,10 +87,11 @@ namespace Terminus.Game.Unity.UpgradeHelper
 
 		/// <summary>
 		/// Sums every modification per target and stat, so two +2 and one -1 on the same stat log
-		/// as one +3. Pairs whose deltas cancel to 0, or whose stat is 0, are then dropped, but the
-		/// target's key stays with an empty list.
+		/// as one +3. Modifications from a unit other than the caster are coat changes, kept apart
+		/// with that unit as coatCaster. Pairs whose deltas cancel to 0, or whose stat is 0, are
+		/// then dropped, but the target's key stays with an empty list.
 		/// </summary>
-		private static void AnalizeCollector(ModificationsCollector collector, out Dictionary<Terminus.Core.Unit, List<Change>> changes, out Dictionary<Terminus.Core.Unit, List<Change>> changesCoat, out Terminus.Core.Unit coatCaster)
+		private static void AnalizeCollector(ModificationsCollector collector, Terminus.Core.Unit caster, out Dictionary<Terminus.Core.Unit, List<Change>> changes, out Dictionary<Terminus.Core.Unit, List<Change>> changesCoat, out Terminus.Core.Unit coatCaster)
 		{
 			changes = new Dictionary<Terminus.Core.Unit, List<Change>>();
 			changesCoat = new Dictionary<Terminus.Core.Unit, List<Change>>();
@@ -99,10 +100,13 @@ namespace Terminus.Game.Unity.UpgradeHelper
 			foreach (var mod in collector.modifications)
 			{
 
-				if (!changes.TryGetValue(mod.target, out var chList))
+				var byTarget = mod.caster == caster ? changes : changesCoat;
+				if (byTarget == changesCoat)
+					coatCaster = mod.caster;
+				if (!byTarget.TryGetValue(mod.target, out var chList))
 				{
 					chList = new List<Change>();
-					changes[mod.target] = chList;
+					byTarget[mod.target] = chList;
 				}
 				var ch = chList.FirstOrDefault((x) => x.stat == mod.stat);
 				if (ch == null)

@@ -244,11 +244,11 @@ namespace Terminus.Game.Camp.UI.DeckManagement
         }
 
         /// <summary>
-        /// The cache check in ShowText still applies, so the text is only redrawn if name or level
-        /// differ from the last shown.
+        /// Clears the name/level cache first, so the same card is redrawn in the new language.
         /// </summary>
         public void OnLanguageChanged()
         {
+            _lastTechnicalName = null;
             ShowText();
         }
 

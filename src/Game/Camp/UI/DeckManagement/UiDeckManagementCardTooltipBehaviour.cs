@@ -141,15 +141,15 @@ namespace Terminus.Game.Camp.UI.DeckManagement
 			{
 				_upgradeEffect.enabled = canUpgrade;
 			}
-			// Any running arrow tween is killed before a new one starts, so repeated Show calls
-			// never leave two sequences driving the arrow.
+			// Any running arrow tween is killed first, so repeated Show calls never leave two
+			// sequences driving the arrow, and a card that can't upgrade leaves it still.
+			if (_upgradeSequence != null)
+			{
+				_upgradeSequence.Kill();
+				_upgradeSequence = null;
+			}
 			if (canUpgrade && _upgradeArrowTransform != null)
 			{
-				if (_upgradeSequence != null)
-				{
-					_upgradeSequence.Kill();
-					_upgradeSequence = null;
-				}
 				_upgradeSequence = _upgradeArrowTransform
 					.DOUpgradeTween();
 			}
