@@ -25,19 +25,13 @@ namespace Terminus.Tests.Utility
 			var after = spinner.transform.localRotation.eulerAngles;
 			Assert.Equal(0f, after.x, 2);
 			Assert.Equal(30f, (after.z - before.z + 360f) % 360f, 1);
-		}
 
-		[Fact]
-		public void LocalRotationSpinsOnXPastNinetyDegrees()
-		{
-			EngineHost.Reset();
-			var spinner = Scene.Add<LocalRotationBehaviour>("gear");
+			// a spin on X passes 90 degrees
 			spinner.AnglesPerSecond = 180f;
 			spinner.Scale = new Vector3(1, 0, 0);
-			EngineHost.RunFrame();
-			var before = spinner.transform.localRotation;
+			var turned = spinner.transform.localRotation;
 			EngineHost.RunFrames(60);
-			Assert.True(spinner.transform.localRotation == before * Quaternion.Euler(180f, 0, 0));
+			Assert.True(spinner.transform.localRotation == turned * Quaternion.Euler(180f, 0, 0));
 		}
 
 		[Fact]

@@ -45,20 +45,12 @@ namespace Terminus.Tests.Utility
 		}
 
 		[Fact]
-		public void RecursiveSceneSearchFindsADeeperMatchPastAFailingChild()
+		public void SceneSearchesApplyTheirFilterDeepInTheHierarchy()
 		{
 			EngineHost.Reset();
 			var board = Scene.Add<Transform>("board");
 			var deep = Scene.Add<Transform>("deep", Scene.Add<Transform>("row", board));
 			Assert.Same(deep, board.gameObject.scene.GetComponent<Transform>(t => t.name == "deep", true));
-		}
-
-		[Fact]
-		public void FindComponentsInSceneAppliesItsFilter()
-		{
-			EngineHost.Reset();
-			var board = Scene.Add<Transform>("board");
-			var deep = Scene.Add<Transform>("deep", board);
 			Assert.Equal(new[] {deep}, board.gameObject.scene.FindComponentsInScene<Transform>(t => t.name == "deep"));
 		}
 
