@@ -143,6 +143,7 @@ namespace Terminus.Game.Unity
         {
             Animator anim = GetComponent<Animator>();
             anim.Play(BackToFutureState, 0, 0.0f);
+            anim.Update(0.0f);
             this.AfterSeconds(anim.GetCurrentAnimatorStateInfo(0).length, onComplete);
         }
 
@@ -150,6 +151,7 @@ namespace Terminus.Game.Unity
         {
             Animator anim = GetComponent<Animator>();
             anim.Play(ForwardToFutureState, 0, 0.0f);
+            anim.Update(0.0f);
             this.AfterSeconds(anim.GetCurrentAnimatorStateInfo(0).length, onComplete);
         }
 
