@@ -118,7 +118,7 @@ namespace Terminus.Extensions
                     // true includes inactive children. GetComponentsInChildren also checks the root
                     // itself; the first component in the hierarchy that passes the filter is taken.
                     var components = rootObject.GetComponentsInChildren<T>(true).FirstOrDefault(c => CheckComponent(filter, c));
-                    if(CheckComponent(filter, components))
+                    if(components != null)
                     {
                         return components;
                     }
