@@ -30,7 +30,7 @@ namespace Terminus.Core
 
 		public int this[int code] => stat[code].value;
 
-		public int hp => this[1];
+		public int hp => this[Stat.Hp];
 		public int at => this[2];
 		public int stride => this[3];
 		public int range => this[4];

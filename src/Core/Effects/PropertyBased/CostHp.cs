@@ -9,7 +9,7 @@ namespace Terminus.Core.Effects.PropertyBased
 		{
 			uint uniqId = GetUniqId();
 			int delta = caster.regen;
-			int stat = 1;
+			int stat = Stat.Hp;
 
 			// Stat 1 is the one both cost and regen act on. Only the change actually applied is
 			// recorded, so a clamp inside Modify can make hpDif smaller than delta; nothing is
@@ -32,7 +32,7 @@ namespace Terminus.Core.Effects.PropertyBased
 			uint uniqId = GetUniqId();
 			// The cost is negated, so a positive Costhp lowers the stat.
 			int delta = -ability.Costhp;
-			int stat = 1;
+			int stat = Stat.Hp;
 
 			int lastHP = caster[stat];
 			caster.stat[stat].Modify(delta);

@@ -87,8 +87,8 @@ namespace Terminus.Core.Effects.PropertyBased
             // amount can be shown with zero applied.
             if (amountWithArmor > 0 || amount > 0)
             {
-                target.stat[1].Modify(-amountWithArmor);
-                result.difResult.Add(new ModificationParam(target, 1, -amountWithArmor, caster, -amount, tag));
+                target.stat[Stat.Hp].Modify(-amountWithArmor);
+                result.difResult.Add(new ModificationParam(target, Stat.Hp, -amountWithArmor, caster, -amount, tag));
             }
 
             if (knock > 0)
@@ -162,10 +162,10 @@ namespace Terminus.Core.Effects.PropertyBased
             if (caster.drain > 0 && amountWithArmor > 0)
             {
                 int heroHp = caster.hp;
-                caster.stat[1].Modify(caster.drain);
+                caster.stat[Stat.Hp].Modify(caster.drain);
                 int dif = caster.hp - heroHp;
                 if (dif > 0)
-                    result.difResult.Add(new ModificationParam(caster, 1, dif, caster, dif, tag)
+                    result.difResult.Add(new ModificationParam(caster, Stat.Hp, dif, caster, dif, tag)
                         { uniqId = uniqueId });
             }
 
@@ -183,8 +183,8 @@ namespace Terminus.Core.Effects.PropertyBased
 
             if (amountWithArmor > 0 || damage > 0)
             {
-                target.stat[1].Modify(-amountWithArmor);
-                result.difResult.Add(new ModificationParam(target, 1, -amountWithArmor, caster, -damage, tag)
+                target.stat[Stat.Hp].Modify(-amountWithArmor);
+                result.difResult.Add(new ModificationParam(target, Stat.Hp, -amountWithArmor, caster, -damage, tag)
                     { uniqId = uniqueId });
             }
 

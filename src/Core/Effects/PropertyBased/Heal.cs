@@ -38,7 +38,7 @@ namespace Terminus.Core.Effects.PropertyBased
                     break;
             }
 
-            int statToHeal = 1;
+            int statToHeal = Stat.Hp;
             int hp = target[statToHeal];
             target.stat[statToHeal].Modify(amount);
             // The recorded difference is what the stat really changed, which may be less than
