@@ -17,7 +17,7 @@ namespace Terminus.Core.Helper.Collections
 			// An existing wrapper is returned as it is, so nothing is wrapped twice. Later changes
 			// to the source collection show through the wrapper.
 			return collection as ReadOnlyCollectionWrapper< T >
-			       ?? (IReadOnlyCollection< T >)new ReadOnlyCollectionWrapper< T >( collection );
+			       ?? new ReadOnlyCollectionWrapper< T >( collection );
 		}
 
 
