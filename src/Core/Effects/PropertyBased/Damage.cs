@@ -161,9 +161,9 @@ namespace Terminus.Core.Effects.PropertyBased
             // actually gained is recorded, so a caster at full hp adds no record.
             if (caster.drain > 0 && amountWithArmor > 0)
             {
-                int heroHp = caster.hp;
+                int casterHp = caster.hp;
                 caster.stat[Stat.Hp].Modify(caster.drain);
-                int dif = caster.hp - heroHp;
+                int dif = caster.hp - casterHp;
                 if (dif > 0)
                     result.difResult.Add(new ModificationParam(caster, Stat.Hp, dif, caster, dif, tag)
                         { uniqId = uniqueId });
