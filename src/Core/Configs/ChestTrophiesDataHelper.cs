@@ -42,9 +42,9 @@ namespace Terminus.Core.Configs
 				// Entries of the same type are merged with Join, not Add, so the result holds the
 				// min and max across alternatives. Gold rewards of 10 and 30 give a range of 10 to
 				// 30.
-				var type = list.FirstOrDefault(x => x.type == trophy.type);
-				if (type != null)
-					type.Join(trophy);
+				var existing = list.FirstOrDefault(x => x.type == trophy.type);
+				if (existing != null)
+					existing.Join(trophy);
 				else
 					list.Add(trophy);
 			}	        
