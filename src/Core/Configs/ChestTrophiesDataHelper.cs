@@ -17,14 +17,14 @@ namespace Terminus.Core.Configs
 		{
 			var res = new ChestTrophiesData {Contain = new List<ChestTrophyData>(), MayContain = new List<ChestTrophyData>()};
 			res.Id = src.Id;
-			foreach (var val in src.Trophies)
+			foreach (var group in src.Trophies)
 			{
 				// Empty groups add nothing to either list.
-				if (val.Length != 0)
+				if (group.Length != 0)
 				{
-					var type = val.First().ToChestTrophyType();
-					var isMust = val.All(x => x.ToChestTrophyType() == type);
-					foreach (var reward in val)
+					var type = group.First().ToChestTrophyType();
+					var isMust = group.All(x => x.ToChestTrophyType() == type);
+					foreach (var reward in group)
 					{
 						AppendReward(res, reward, isMust);     
 					}
