@@ -4,16 +4,16 @@ namespace Terminus.Core.Effects.PropertyBased
 	{
 		public override void Apply(Ability ability, Unit caster, Unit target, OperationEffectParams param, BattleProcessorResult result)
 		{
-			var cardOperation = CardFactory.CreateCard(param.AsString("card"), ability.CardLevel);
+			var card = CardFactory.CreateCard(param.AsString("card"), ability.CardLevel);
 		    // Unit cards go to the unit pile and all others to the support pile; the team's cards
 		    // are shuffled after each add.
-		    if (cardOperation.preset.Type == CardPresetType.Unit)
+		    if (card.preset.Type == CardPresetType.Unit)
 		    {
-		        caster.team.AddUnitCard(cardOperation);
+		        caster.team.AddUnitCard(card);
 		    }
 		    else
 		    {
-		        caster.team.AddSuppotCard(cardOperation);
+		        caster.team.AddSuppotCard(card);
 		    }
 			caster.team.ShuffleCards();
 		}
