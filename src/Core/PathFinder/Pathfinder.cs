@@ -155,9 +155,8 @@ namespace Terminus.Core.PathFinder
 	        }
 
 		    List<PathPoint> points = new List<PathPoint>();
-		    PathPoint startPoint = reachableArea[toPosition];
 		    PathPoint fromPoint = new PathPoint(fromPosition, 0);
-		    PathPoint current = startPoint;
+		    PathPoint current = reachableArea[toPosition];
 			while (true)
 		    {
 				points.Add(current);
