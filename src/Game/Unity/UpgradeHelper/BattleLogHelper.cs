@@ -18,12 +18,12 @@ namespace Terminus.Game.Unity.UpgradeHelper
 			{
 				// Only targets that still have changes after the zero deltas are dropped count
 				// here.
-				bool dd = changes.Any((x) => x.Value.Any());
+				bool isAny = changes.Any((x) => x.Value.Any());
 				string desc = "";
                 string casterStr = GetUnitName(caster, playerTeam, ":");
 				string log = string.Format(Loc("log_awaken"), casterStr, desc);
 				builder.AppendLine(log);
-				if (dd)
+				if (isAny)
 				{
 					bool first = true;
 					// Descriptions of all targets go on one line, separated by commas, after the
@@ -45,11 +45,11 @@ namespace Terminus.Game.Unity.UpgradeHelper
 			else
 			{
 				bool isAny = changes.Any((x) => x.Value.Any());
-				string desc2 = "";
-				string casterStr2 = GetUnitName(caster, playerTeam);
-				string log2 = string.Format(Loc("log_ability"), casterStr2, desc2);
+				string desc = "";
+				string casterStr = GetUnitName(caster, playerTeam);
+				string log = string.Format(Loc("log_ability"), casterStr, desc);
 
-				builder.AppendLine(log2);
+				builder.AppendLine(log);
 				if (isAny)
 				{
 					bool first = true;
@@ -75,8 +75,8 @@ namespace Terminus.Game.Unity.UpgradeHelper
 					{
 						string coatStr = GetUnitName(coatCaster, playerTeam);
 						string str = GeneratPairDesc(pair.Key, pair.Value, playerTeam);
-						string log3 = string.Format(Loc("log_coat"), coatStr, str);
-						builder.AppendLine(log3);
+						string coatLog = string.Format(Loc("log_coat"), coatStr, str);
+						builder.AppendLine(coatLog);
 					}
 				}
 			}
