@@ -81,8 +81,7 @@ namespace Terminus.Game.Unity.UpgradeHelper
 				}
 			}
 
-            string ss = builder.ToString();
-			return ss;
+			return builder.ToString();
 		}
 
 		/// <summary>
