@@ -365,13 +365,13 @@ namespace Terminus.Game.Unity {
 
 		private IEnumerable<GameHudUnitCard> PopulateSupports(IList<UnitCard> cards, Team ownerTeam) {
 			foreach (UnitCard card in cards) {
-				GameObject dc = Instantiate(_itemTemplate, _itemsRoot.transform);
+				GameObject cardObject = Instantiate(_itemTemplate, _itemsRoot.transform);
 
-				GameHudUnitCard hudc = dc.GetComponent<GameHudUnitCard>();
-				hudc.Show(card, ownerTeam);
-				hudc.Trigger.EventTapBegin = (trigger, data) => { OnSupportButtonClick(hudc); };
-				hudc.IsDarken = !hudc.CanUse();
-				yield return hudc;
+				GameHudUnitCard hudCard = cardObject.GetComponent<GameHudUnitCard>();
+				hudCard.Show(card, ownerTeam);
+				hudCard.Trigger.EventTapBegin = (trigger, data) => { OnSupportButtonClick(hudCard); };
+				hudCard.IsDarken = !hudCard.CanUse();
+				yield return hudCard;
 			}
 			
 			LayoutRebuilder.ForceRebuildLayoutImmediate(_itemsRoot.GetComponent<RectTransform>());
@@ -379,13 +379,13 @@ namespace Terminus.Game.Unity {
 
 		private IEnumerable<GameHudUnitCard> PopulateUnits(IList<UnitCard> cards, Team ownerTeam) {
 			foreach (UnitCard card in cards) {
-				GameObject dc = Instantiate(_unitTemplate, _unitsRoot.transform);
+				GameObject cardObject = Instantiate(_unitTemplate, _unitsRoot.transform);
 
-				GameHudUnitCard hudc = dc.GetComponent<GameHudUnitCard>();
-				hudc.Show(card, ownerTeam);
-				hudc.Trigger.EventTapBegin = (trigger, data) => { OnUnitButtonClick(hudc); };
-				hudc.IsDarken = !hudc.CanUse();
-				yield return hudc;
+				GameHudUnitCard hudCard = cardObject.GetComponent<GameHudUnitCard>();
+				hudCard.Show(card, ownerTeam);
+				hudCard.Trigger.EventTapBegin = (trigger, data) => { OnUnitButtonClick(hudCard); };
+				hudCard.IsDarken = !hudCard.CanUse();
+				yield return hudCard;
 			}
 			
 			LayoutRebuilder.ForceRebuildLayoutImmediate(_unitsRoot.GetComponent<RectTransform>());
@@ -467,14 +467,14 @@ namespace Terminus.Game.Unity {
 	        rectTransform.position = startPosition;
 	        rectTransform.localScale = oldScale * 0.8f;
 	        
-	        Sequence seq0 = DOTween.Sequence();
-	        Sequence seq1 = DOTween.Sequence();
-	        seq0.AppendCallback(() => rectTransform.localRotation = Quaternion.Euler(new Vector3(0, 180f, 0)));
-	        seq0.Append(rectTransform.DORotate(new Vector3(0, 90, 0), 0.6f));
-	        seq0.AppendCallback(() => card.ShowCardFace(true));
-	        seq0.Append(rectTransform.DORotate(new Vector3(0, 0, 0), 0.6f));
+	        Sequence flip = DOTween.Sequence();
+	        Sequence sequence = DOTween.Sequence();
+	        flip.AppendCallback(() => rectTransform.localRotation = Quaternion.Euler(new Vector3(0, 180f, 0)));
+	        flip.Append(rectTransform.DORotate(new Vector3(0, 90, 0), 0.6f));
+	        flip.AppendCallback(() => card.ShowCardFace(true));
+	        flip.Append(rectTransform.DORotate(new Vector3(0, 0, 0), 0.6f));
 
-	        return seq1.Join(seq0)
+	        return sequence.Join(flip)
 	            .Join(rectTransform.DOMoveX(oldPos.x, MoveCardToHandTime))
 	            .Join(rectTransform.DOMoveY(oldPos.y, MoveCardToHandTime).SetEase(Ease.OutQuint))
 	            .Join(rectTransform.DOScale(oldScale, MoveCardToHandTime))
