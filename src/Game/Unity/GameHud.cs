@@ -159,7 +159,7 @@ namespace Terminus.Game.Unity {
             var parent = ConfigDataProvider.IsUnit(card.techName) ? _unitsRoot : _itemsRoot;
             var view = parent.GetComponentsInChildren<GameHudUnitCard>().First(c => c.Card == card);
             view.HideImmediate();
-            var toShift = ((Component)view.GetParent<GameHudUnitCard>()).GetComponentsInChildren<GameHudUnitCard>()
+            var toShift = view.GetParent<GameHudUnitCard>().GetComponentsInChildren<GameHudUnitCard>()
                 .Except(_unitTemplate.GetComponent<GameHudUnitCard>())
                 .Except(_itemTemplate.GetComponent<GameHudUnitCard>())
                 .OrderBy(c => c.transform.GetSiblingIndex());
