@@ -69,9 +69,8 @@ namespace Terminus.Game.Camp.UI.MissionsMap
                 if (_stars)
                 {
                     _stars.SetActive(true);
-                    // Stars are cast to int, so the view takes the enum's numeric value as the
-                    // star count.
-                    _stars.ShowImmediate((int)model.Stars);
+                    // The stars model converts to its total, which the view takes as the star count.
+                    _stars.ShowImmediate(model.Stars);
                 }
 
                 ShowBossWidgets(model);
@@ -133,7 +132,7 @@ namespace Terminus.Game.Camp.UI.MissionsMap
 
             if (_stars)
             {
-                _stars.ShowImmediate((int)stars);
+                _stars.ShowImmediate(stars);
             }
         }
 
