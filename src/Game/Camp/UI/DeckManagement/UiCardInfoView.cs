@@ -93,11 +93,11 @@ namespace Terminus.Game.Camp.UI.DeckManagement
             // stride and range on their own.
             int[] ignoredStats = new int[]
             {
-                1,
+                Stat.Hp,
                 2,
                 4,
                 3,
-                5,
+                Stat.MaxHp,
             };
 
             StringBuilder sb = new StringBuilder();
