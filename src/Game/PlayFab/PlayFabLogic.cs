@@ -170,16 +170,16 @@ namespace Terminus.Game.PlayFab
                                        // Auth failures from PlayFab or Facebook reset the stored
                                        // auth platform. The next login attempt then uses the
                                        // default provider.
-                                       if ((e as LocalPlayFabException) != null)
+                                       if (e is LocalPlayFabException playFabException)
                                        {
-                                           var errorCode = (e as LocalPlayFabException).ErrorCode;
+                                           var errorCode = playFabException.ErrorCode;
                                            UnityEngine.Debug.LogWarning(
                                                $"Login failed with errorCode [{errorCode}], setting up default auth provider");
 
                                            PlayFabAuthProvider.SetDefaultAuthPlatformId();
                                        }
 
-                                       else if ((e as LocalFacebookException) != null)
+                                       else if (e is LocalFacebookException)
                                        {
                                            PlayFabAuthProvider.SetDefaultAuthPlatformId();
                                        }
@@ -1170,7 +1170,7 @@ namespace Terminus.Game.PlayFab
         private void OnStartUpError(Exception exception, GameStateManager gameStateManager)
         {
             UnityEngine.Debug.LogException(exception);
-            if ((exception as LowVersionException) != null)
+            if (exception is LowVersionException)
             {
                 gameStateManager.ActiveGame.IsLowVersion = true;
             }
@@ -1186,7 +1186,7 @@ namespace Terminus.Game.PlayFab
         private void OnGameError(Exception exception)
         {
             UnityEngine.Debug.LogException(exception);
-            if ((exception as LowVersionException) == null)
+            if (!(exception is LowVersionException))
             {
                 Reboot();
             }
