@@ -743,7 +743,7 @@ namespace Terminus.Game.PlayFab
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[0]
+                                                                                rewards[0]
                                                                             };
                                                                             // All three events are marked for update at the same
                                                                             // local time.
@@ -756,7 +756,7 @@ namespace Terminus.Game.PlayFab
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[1]
+                                                                                rewards[1]
                                                                             };
                                                                             m.NextUpdate = now;
 
@@ -767,7 +767,7 @@ namespace Terminus.Game.PlayFab
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[2]
+                                                                                rewards[2]
                                                                             };
                                                                             m.NextUpdate = now;
 
