@@ -732,13 +732,13 @@ namespace Terminus.Game.PlayFab
                                                                             _game.NextEventStart =
                                                                                 checkEventBuildingResult.NextUpdate;
 
-                                                                            var m =
+                                                                            var buildingEvent =
                                                                                 _game.GetBuildingEvent(Building
                                                                                    .Market);
                                                                             // Each building event gets four reward slots. Only
                                                                             // the last one is filled, and the first three are
                                                                             // null.
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
@@ -747,29 +747,29 @@ namespace Terminus.Game.PlayFab
                                                                             };
                                                                             // All three events are marked for update at the same
                                                                             // local time.
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
-                                                                            m = _game.GetBuildingEvent(Building
+                                                                            buildingEvent = _game.GetBuildingEvent(Building
                                                                                  .Tavern);
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
                                                                                 null,
                                                                                 rewards[1]
                                                                             };
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
-                                                                            m = _game.GetBuildingEvent(Building
+                                                                            buildingEvent = _game.GetBuildingEvent(Building
                                                                                  .Alchemist);
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
                                                                                 null,
                                                                                 rewards[2]
                                                                             };
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
                                                                             Send(MessageBus.BuildingEventsRestartResponse,
                                                                                  MessageArgs.None);
@@ -1711,13 +1711,13 @@ namespace Terminus.Game.PlayFab
         /// The event copies the rewards already taken and the reward list, and takes NextEventStart
         /// as its next update. NextEventStart must be set first.
         /// </summary>
-        private void CreateBuildingEvent(Building building, EventState s)
+        private void CreateBuildingEvent(Building building, EventState eventState)
         {
-            var e = _game.CreateBuildingEvent(building);
+            var buildingEvent = _game.CreateBuildingEvent(building);
 
-            e.Opened = s.TakenRewards;
-            e.Rewards = s.Rewards.Select(t => (SaveLoad.TrophyState) t).ToArray();
-            e.NextUpdate = _game.NextEventStart;
+            buildingEvent.Opened = eventState.TakenRewards;
+            buildingEvent.Rewards = eventState.Rewards.Select(t => (SaveLoad.TrophyState) t).ToArray();
+            buildingEvent.NextUpdate = _game.NextEventStart;
         }
 
         /// <summary>
