@@ -1752,15 +1752,15 @@ namespace Terminus.Game.PlayFab
 
             if (r.Logs != null)
             {
-                foreach (var stat in r.Logs)
+                foreach (var logStatement in r.Logs)
                 {
-                    if (stat.Level == "Debug" || stat.Level == "Info")
+                    if (logStatement.Level == "Debug" || logStatement.Level == "Info")
                     {
-                        UnityEngine.Debug.Log($"[PlayFab] {stat.Message}");
+                        UnityEngine.Debug.Log($"[PlayFab] {logStatement.Message}");
                     }
                     else
                     {
-                        UnityEngine.Debug.LogError($"[PlayFab] {stat.Message} {stat.Data}");
+                        UnityEngine.Debug.LogError($"[PlayFab] {logStatement.Message} {logStatement.Data}");
                     }
                 }
             }
