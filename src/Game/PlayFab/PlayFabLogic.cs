@@ -532,8 +532,7 @@ namespace Terminus.Game.PlayFab
             {
                 var cost = new List<CurrencyState>();
 
-                var cc = args.CardsCount;
-                foreach (var cat in cc.GetNonEmptyCategories())
+                foreach (var cat in args.CardsCount.GetNonEmptyCategories())
                 {
                     cost.Add(new CurrencyState()
                     {
