@@ -265,8 +265,7 @@ namespace Terminus.Game.PlayFab
                             { "userId", id }
                         };
 
-                        IObservable<ExecuteCloudScriptResult> r = PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data);
-                        r.Subscribe(_ => { });
+                        PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data).Subscribe(_ => { });
                     });
             }
             catch (Exception ex)
@@ -394,15 +393,14 @@ namespace Terminus.Game.PlayFab
                     { "MissionId", args.MissionId }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest()
                                          {
                                              FunctionName = "PveMissionUnlockShown",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
             MessageBus.PveMissionDifficultyUnlockShown.Receive += args =>
             {
@@ -411,15 +409,14 @@ namespace Terminus.Game.PlayFab
                     { "MissionId", args.MissionId }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest()
                                          {
                                              FunctionName = "PveMissionDifficultyUnlockShown",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             // Client data is uploaded only when the final value actually changed.
@@ -486,15 +483,14 @@ namespace Terminus.Game.PlayFab
                     { "CardsDeck", _game.CardsDeck.ToArray() }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest
                                          {
                                              FunctionName = "UpdatePlayerDeck",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             // The same full-deck upload as for card slots.
@@ -506,15 +502,14 @@ namespace Terminus.Game.PlayFab
                     { "CardsDeck", _game.CardsDeck.ToArray() }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest
                                          {
                                              FunctionName = "UpdatePlayerDeck",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             MessageBus.CardsInfoShown.Receive += args =>
