@@ -855,11 +855,9 @@ namespace Terminus.Game.PlayFab
                                                              .ToArray();
                                   }
 
-                                  var chestTN = startResult.ChestTechnicalName;
-
                                   Send(MessageBus.PvpBattleStartResponse,
                                       new PvpBattleStartResponseMessageArgs(
-                                          chestTN,
+                                          startResult.ChestTechnicalName,
                                           matchId,
                                           opponents));
                               });
