@@ -317,7 +317,7 @@ namespace Terminus.Game.Camp.UI.DeckManagement
             // With 0.2 s the tilt out takes 0.05 s, the swing across 0.1 s and the return 0.05 s:
             // 0.2 s per loop, looping without end.
             const float duration = 0.2f;
-            float durationFifth = duration / 4;
+            float durationQuarter = duration / 4;
             float durationHalf = duration / 2;
             const int angle = 1;
 
@@ -326,9 +326,9 @@ namespace Terminus.Game.Camp.UI.DeckManagement
             IsFocused = true;
 
             _shakeSequence = DOTween.Sequence()
-                .Append(transform.DOLocalRotate(new Vector3(0, 0, angle), durationFifth))
+                .Append(transform.DOLocalRotate(new Vector3(0, 0, angle), durationQuarter))
                 .Append(transform.DOLocalRotate(new Vector3(0, 0, -angle), durationHalf))
-                .Append(transform.DOLocalRotate(new Vector3(0, 0, 0), durationFifth))
+                .Append(transform.DOLocalRotate(new Vector3(0, 0, 0), durationQuarter))
                 .SetLoops(-1);
         }
 
