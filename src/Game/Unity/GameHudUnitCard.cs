@@ -110,8 +110,7 @@ namespace Terminus.Game.Unity
 
             // Support and Action cards share the unit layout. Any other preset type leaves the
             // view unchanged after the face is shown.
-            var preset = Card.preset.Type;
-            switch (preset)
+            switch (Card.preset.Type)
             {
                 case CardPresetType.Unit:
                     ShowUnit();
