@@ -29,12 +29,12 @@ namespace Terminus.Game.Unity.AbilityHelper
 		/// An unknown tag gives a null color, and the text then comes back uncolored, so a typo in
 		/// a tag never breaks the rich text.
 		/// </summary>
-		public static string Colorize( string text, string color)
+		public static string Colorize( string text, string tag)
         {
-			string c = GetColor(color);
-			if (!EnableColoring || c.IsNullOrEmpty())
+			string color = GetColor(tag);
+			if (!EnableColoring || color.IsNullOrEmpty())
 				return text;
-			return $"<color={c}>{text}</color>";
+			return $"<color={color}>{text}</color>";
 		}
 
 		/// <summary>
