@@ -65,13 +65,13 @@ namespace Terminus.Game.SaveLoad
 		public string TokensChestTechnicalName { get; set; }
 
 		/// <summary>
-		/// The state of a mission by id; a mission the player has no state for yet gets a new one.
-		/// </summary>
-		/// <summary>
 		/// One more chest fills the chest slots.
 		/// </summary>
 		public bool IsChestsNearLimit => Chests.Count >= Game.ConfigDataProvider.General.MaxStoredChests - 1;
 
+		/// <summary>
+		/// The state of a mission by id; a mission the player has no state for yet gets a new one.
+		/// </summary>
 		public MissionState GetMissionState(string missionId)
 		{
 			var mission = Missions.Find(m => m.Id == missionId);
