@@ -170,16 +170,16 @@ namespace Terminus.Game.PlayFab
                                        // Auth failures from PlayFab or Facebook reset the stored
                                        // auth platform. The next login attempt then uses the
                                        // default provider.
-                                       if ((e as LocalPlayFabException) != null)
+                                       if (e is LocalPlayFabException playFabException)
                                        {
-                                           var errorCode = (e as LocalPlayFabException).ErrorCode;
+                                           var errorCode = playFabException.ErrorCode;
                                            UnityEngine.Debug.LogWarning(
                                                $"Login failed with errorCode [{errorCode}], setting up default auth provider");
 
                                            PlayFabAuthProvider.SetDefaultAuthPlatformId();
                                        }
 
-                                       else if ((e as LocalFacebookException) != null)
+                                       else if (e is LocalFacebookException)
                                        {
                                            PlayFabAuthProvider.SetDefaultAuthPlatformId();
                                        }
@@ -265,8 +265,7 @@ namespace Terminus.Game.PlayFab
                             { "userId", id }
                         };
 
-                        IObservable<ExecuteCloudScriptResult> r = PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data);
-                        r.Subscribe(_ => { });
+                        PlayFabRxAPI.ExecuteCloudScript("SetPushNotificationToken", data).Subscribe(_ => { });
                     });
             }
             catch (Exception ex)
@@ -394,15 +393,14 @@ namespace Terminus.Game.PlayFab
                     { "MissionId", args.MissionId }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest()
                                          {
                                              FunctionName = "PveMissionUnlockShown",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
             MessageBus.PveMissionDifficultyUnlockShown.Receive += args =>
             {
@@ -411,15 +409,14 @@ namespace Terminus.Game.PlayFab
                     { "MissionId", args.MissionId }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest()
                                          {
                                              FunctionName = "PveMissionDifficultyUnlockShown",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             // Client data is uploaded only when the final value actually changed.
@@ -486,15 +483,14 @@ namespace Terminus.Game.PlayFab
                     { "CardsDeck", _game.CardsDeck.ToArray() }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest
                                          {
                                              FunctionName = "UpdatePlayerDeck",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             // The same full-deck upload as for card slots.
@@ -506,15 +502,14 @@ namespace Terminus.Game.PlayFab
                     { "CardsDeck", _game.CardsDeck.ToArray() }
                 };
 
-                var r = PlayFabRxAPI.ExecuteCloudScript(
+                PlayFabRxAPI.ExecuteCloudScript(
                                          new ExecuteCloudScriptRequest
                                          {
                                              FunctionName = "UpdatePlayerDeck",
                                              FunctionParameter = data
                                          })
-                                    .DoOnError(OnGameError);
-
-                r.Subscribe(_ => { });
+                                    .DoOnError(OnGameError)
+                                    .Subscribe(_ => { });
             };
 
             MessageBus.CardsInfoShown.Receive += args =>
@@ -532,8 +527,7 @@ namespace Terminus.Game.PlayFab
             {
                 var cost = new List<CurrencyState>();
 
-                var cc = args.CardsCount;
-                foreach (var cat in cc.GetNonEmptyCategories())
+                foreach (var cat in args.CardsCount.GetNonEmptyCategories())
                 {
                     cost.Add(new CurrencyState()
                     {
@@ -732,44 +726,44 @@ namespace Terminus.Game.PlayFab
                                                                             _game.NextEventStart =
                                                                                 checkEventBuildingResult.NextUpdate;
 
-                                                                            var m =
+                                                                            var buildingEvent =
                                                                                 _game.GetBuildingEvent(Building
                                                                                    .Market);
                                                                             // Each building event gets four reward slots. Only
                                                                             // the last one is filled, and the first three are
                                                                             // null.
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[0]
+                                                                                rewards[0]
                                                                             };
                                                                             // All three events are marked for update at the same
                                                                             // local time.
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
-                                                                            m = _game.GetBuildingEvent(Building
+                                                                            buildingEvent = _game.GetBuildingEvent(Building
                                                                                  .Tavern);
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[1]
+                                                                                rewards[1]
                                                                             };
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
-                                                                            m = _game.GetBuildingEvent(Building
+                                                                            buildingEvent = _game.GetBuildingEvent(Building
                                                                                  .Alchemist);
-                                                                            m.Rewards = new SaveLoad.TrophyState[]
+                                                                            buildingEvent.Rewards = new SaveLoad.TrophyState[]
                                                                             {
                                                                                 null,
                                                                                 null,
                                                                                 null,
-                                                                                (SaveLoad.TrophyState) rewards[2]
+                                                                                rewards[2]
                                                                             };
-                                                                            m.NextUpdate = now;
+                                                                            buildingEvent.NextUpdate = now;
 
                                                                             Send(MessageBus.BuildingEventsRestartResponse,
                                                                                  MessageArgs.None);
@@ -861,11 +855,9 @@ namespace Terminus.Game.PlayFab
                                                              .ToArray();
                                   }
 
-                                  var chestTN = startResult.ChestTechnicalName;
-
                                   Send(MessageBus.PvpBattleStartResponse,
                                       new PvpBattleStartResponseMessageArgs(
-                                          chestTN,
+                                          startResult.ChestTechnicalName,
                                           matchId,
                                           opponents));
                               });
@@ -1170,7 +1162,7 @@ namespace Terminus.Game.PlayFab
         private void OnStartUpError(Exception exception, GameStateManager gameStateManager)
         {
             UnityEngine.Debug.LogException(exception);
-            if ((exception as LowVersionException) != null)
+            if (exception is LowVersionException)
             {
                 gameStateManager.ActiveGame.IsLowVersion = true;
             }
@@ -1186,7 +1178,7 @@ namespace Terminus.Game.PlayFab
         private void OnGameError(Exception exception)
         {
             UnityEngine.Debug.LogException(exception);
-            if ((exception as LowVersionException) == null)
+            if (!(exception is LowVersionException))
             {
                 Reboot();
             }
@@ -1711,13 +1703,13 @@ namespace Terminus.Game.PlayFab
         /// The event copies the rewards already taken and the reward list, and takes NextEventStart
         /// as its next update. NextEventStart must be set first.
         /// </summary>
-        private void CreateBuildingEvent(Building building, EventState s)
+        private void CreateBuildingEvent(Building building, EventState eventState)
         {
-            var e = _game.CreateBuildingEvent(building);
+            var buildingEvent = _game.CreateBuildingEvent(building);
 
-            e.Opened = s.TakenRewards;
-            e.Rewards = s.Rewards.Select(t => (SaveLoad.TrophyState) t).ToArray();
-            e.NextUpdate = _game.NextEventStart;
+            buildingEvent.Opened = eventState.TakenRewards;
+            buildingEvent.Rewards = eventState.Rewards.Select(t => (SaveLoad.TrophyState) t).ToArray();
+            buildingEvent.NextUpdate = _game.NextEventStart;
         }
 
         /// <summary>
@@ -1752,15 +1744,15 @@ namespace Terminus.Game.PlayFab
 
             if (r.Logs != null)
             {
-                foreach (var stat in r.Logs)
+                foreach (var logStatement in r.Logs)
                 {
-                    if (stat.Level == "Debug" || stat.Level == "Info")
+                    if (logStatement.Level == "Debug" || logStatement.Level == "Info")
                     {
-                        UnityEngine.Debug.Log($"[PlayFab] {stat.Message}");
+                        UnityEngine.Debug.Log($"[PlayFab] {logStatement.Message}");
                     }
                     else
                     {
-                        UnityEngine.Debug.LogError($"[PlayFab] {stat.Message} {stat.Data}");
+                        UnityEngine.Debug.LogError($"[PlayFab] {logStatement.Message} {logStatement.Data}");
                     }
                 }
             }
