@@ -117,10 +117,10 @@ namespace Terminus.Extensions
                 {
                     // true includes inactive children. GetComponentsInChildren also checks the root
                     // itself; the first component in the hierarchy that passes the filter is taken.
-                    var components = rootObject.GetComponentsInChildren<T>(true).FirstOrDefault(c => CheckComponent(filter, c));
-                    if(components != null)
+                    var childComponent = rootObject.GetComponentsInChildren<T>(true).FirstOrDefault(c => CheckComponent(filter, c));
+                    if(childComponent != null)
                     {
-                        return components;
+                        return childComponent;
                     }
                 }
             }
