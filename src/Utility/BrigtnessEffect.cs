@@ -25,7 +25,7 @@ namespace Terminus.Utility
         /// NaN never equals any float, so the first LateUpdate after a reset always pushes the
         /// value.
         /// </summary>
-        private float _old = float.NaN;
+        private float _oldBrightness = float.NaN;
 
         private void OnEnable()
         {
@@ -53,19 +53,19 @@ namespace Terminus.Utility
 
             // Forces a reapply on re-enable, since the material value may have been changed while
             // this was off.
-            _old = float.NaN;
+            _oldBrightness = float.NaN;
         }
 
         private void LateUpdate()
         {
-            if (_old.Equals(Brightness))
+            if (_oldBrightness.Equals(Brightness))
             {
                 return;
             }
 
             _material.SetFloat("_EffectAmount", Brightness);
 
-            _old = Brightness;
+            _oldBrightness = Brightness;
 
             foreach (var g in _graphics)
             {
