@@ -91,13 +91,13 @@ namespace Terminus.Extensions
         public static Color ToColor(this Color32 c)
         {
             // Maps each byte to 0..1, e.g. 128 / 255 ≈ 0.502, and 255 becomes exactly 1.
-            const float def = 255f;
+            const float maxByte = 255f;
             return new Color
             {
-                a = c.a / def,
-                r = c.r / def,
-                g = c.g / def,
-                b = c.b / def
+                a = c.a / maxByte,
+                r = c.r / maxByte,
+                g = c.g / maxByte,
+                b = c.b / maxByte
             };
         }
 
