@@ -34,9 +34,9 @@ public static class Interpolate
     /// <summary>
     /// The value between start and stop after elapsed of duration; elapsed is clamped to [0, duration].
     /// </summary>
-    public delegate float Function2(float start, float stop, float elapsed, float duration);
+    public delegate float EaseFunction(float start, float stop, float elapsed, float duration);
 
-    public static Function2 EaseStartStop(EaseType type)
+    public static EaseFunction EaseStartStop(EaseType type)
     {
         return (start, stop, elapsed, duration) =>
         {

@@ -14,7 +14,7 @@ namespace Terminus.Story
             public EaseType EaseType;
             public float Time;
 
-            public Function2 Function2 => EaseStartStop(EaseType);
+            public EaseFunction EaseFunction => EaseStartStop(EaseType);
         }
     }
 }

@@ -39,9 +39,9 @@ namespace Terminus.Story.TeamCharacterProfile
         private int _oldTargetIndex = -1;
 
         private LayerColor[] _colors;
-        private Function2 _easeAlpha;
-        private Function2 _easeColor;
-        private Function2 _easeScale;
+        private EaseFunction _easeAlpha;
+        private EaseFunction _easeColor;
+        private EaseFunction _easeScale;
         public float AlphaEaseScale = 1f;
         public EaseType AlphaEaseType;
         public float ColorEaseScale = 1f;
@@ -243,7 +243,7 @@ namespace Terminus.Story.TeamCharacterProfile
             // 5 cards, from 4 to 1 going right is 1 + 5 - 4 = 2.
             var distance = GetDistance(from, Mathf.RoundToInt(to), dir, GameObjects.Length);
 
-            var ease = blendSettings.Function2;
+            var ease = blendSettings.EaseFunction;
             while (elapsedTime < blendSettings.Time)
             {
                 yield return null;
