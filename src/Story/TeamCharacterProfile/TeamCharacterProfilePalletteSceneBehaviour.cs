@@ -151,7 +151,7 @@ namespace Terminus.Story.TeamCharacterProfile
                 if (float.IsNaN(CurrentIndex)) from = TargetIndex;
                 else from = CurrentIndex;
                 // Copy data, do not use the actual value
-                var to = (int) TargetIndex;
+                var to = TargetIndex;
 
                 // IsRight picks the travel direction round the loop: +1 steps toward higher
                 // indices, -1 toward lower.
@@ -174,7 +174,7 @@ namespace Terminus.Story.TeamCharacterProfile
             SetStates(obj.transform, idx - CurrentIndex);
 
             _oldCurrentIndex = CurrentIndex;
-            _oldTargetIndex = (int) TargetIndex;
+            _oldTargetIndex = TargetIndex;
         }
 
         /// <summary>
