@@ -133,8 +133,6 @@ namespace Terminus.Story.TeamCharacterProfile
         {
             if (GameObjects == null || GameObjects.Length == 0) return;
 
-            var count = GameObjects.Length;
-
             // Nothing moved since the last frame, so layout is skipped.
             if (_oldCurrentIndex.Equals(CurrentIndex) && TargetIndex == _oldTargetIndex) return;
 

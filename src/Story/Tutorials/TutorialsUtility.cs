@@ -21,7 +21,6 @@ namespace Terminus.Story.Tutorials
         public static IEnumerator WaitForTargetStatSelected(int targetStat, MatchContext context = null)
         {
             context = EnsureExists(context);
-            var targetStatStr = targetStat.ToString().ToLower();
             yield return null;
         }
 
