@@ -162,9 +162,7 @@ namespace Terminus.Utility
         {
             // SetTarget ties the tween to the effect, so DOTween calls that take this object as
             // target can find it.
-            var instance = DOTween.To(() => grayscale.Amount, value => grayscale.Amount = value, targetAmount, duration).SetTarget(grayscale);
-            
-            return instance;
+            return DOTween.To(() => grayscale.Amount, value => grayscale.Amount = value, targetAmount, duration).SetTarget(grayscale);
         }
     }
 }

@@ -159,9 +159,7 @@ namespace Terminus.Utility
         public static Tweener DoAmount(this ShaderEffectAmount effect, float targetAmount, float duration)
         {
             // Tween target is the effect, so DOTween operations keyed on it affect this tween.
-            var instance = DOTween.To(() => effect.Amount, value => effect.Amount = value, targetAmount, duration).SetTarget(effect);
-
-            return instance;
+            return DOTween.To(() => effect.Amount, value => effect.Amount = value, targetAmount, duration).SetTarget(effect);
         }
     }
 }
