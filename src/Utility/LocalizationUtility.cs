@@ -30,8 +30,7 @@ namespace Terminus.Utility
 
         public static bool IsTermValid(string term)
         {
-            string temp;
-            return LocalizationManager.TryGetTranslation(term, out temp, true, 0, true, false, null, null);
+            return LocalizationManager.TryGetTranslation(term, out _, true, 0, true, false, null, null);
         }
 
         public static string GetTranslation(string term, LocalizationParamsManager localizationParams)
