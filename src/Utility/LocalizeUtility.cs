@@ -72,7 +72,7 @@ namespace Terminus.Utility
                 {
                     // Flag value 1 marks a language not in Languages, 0 keeps it; any other flags
                     // are overwritten.
-                    languageData.Flags = (byte)(0 | (Languages.Contains(languageData.Code) ? 0 : 1));
+                    languageData.Flags = (byte)(Languages.Contains(languageData.Code) ? 0 : 1);
                 }
             }
         }
