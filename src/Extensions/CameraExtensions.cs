@@ -13,13 +13,11 @@ namespace Terminus.Extensions
 			Vector3 p1 = camera.ViewportToWorldPoint(Vector2.zero.GetVector3(camera.nearClipPlane));
 			Vector3 p2 = camera.ViewportToWorldPoint(Vector2.one.GetVector3(camera.farClipPlane));
 
-			var result = new Bounds
+			return new Bounds
 			{
 				min = Vector3.Min(p1, p2),
 				max = Vector3.Max(p1, p2)
 			};
-
-			return result;
 		}
 
 		/// <summary>
@@ -30,13 +28,11 @@ namespace Terminus.Extensions
 			Vector3 p1 = camera.ViewportToWorldPoint(Vector2.zero.GetVector3(camera.nearClipPlane));
 			Vector3 p2 = camera.ViewportToWorldPoint(Vector2.one.GetVector3(camera.farClipPlane));
 
-			var result = new Rect
+			return new Rect
 			{
 				min = Vector2.Min(p1, p2),
 				max = Vector2.Max(p1, p2)
 			};
-
-			return result;
 		}
 
 		/// <summary>
@@ -48,13 +44,11 @@ namespace Terminus.Extensions
 			Vector3 p1 = camera.ViewportToScreenPoint(Vector2.zero.GetVector3(camera.nearClipPlane));
 			Vector3 p2 = camera.ViewportToScreenPoint(Vector2.one.GetVector3(camera.farClipPlane));
 
-			var result = new Rect
+			return new Rect
 			{
 				min = Vector2.Min(p1, p2),
 				max = Vector2.Max(p1, p2)
 			};
-
-			return result;
 		}
 	}
 }
