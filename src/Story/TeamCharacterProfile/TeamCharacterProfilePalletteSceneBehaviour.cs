@@ -39,9 +39,9 @@ namespace Terminus.Story.TeamCharacterProfile
         private int _oldTargetIndex = -1;
 
         private LayerColor[] _colors;
-        private Function2 _easeAlpha;
-        private Function2 _easeColor;
-        private Function2 _easeScale;
+        private EaseFunction _easeAlpha;
+        private EaseFunction _easeColor;
+        private EaseFunction _easeScale;
         public float AlphaEaseScale = 1f;
         public EaseType AlphaEaseType;
         public float ColorEaseScale = 1f;
@@ -133,8 +133,6 @@ namespace Terminus.Story.TeamCharacterProfile
         {
             if (GameObjects == null || GameObjects.Length == 0) return;
 
-            var count = GameObjects.Length;
-
             // Nothing moved since the last frame, so layout is skipped.
             if (_oldCurrentIndex.Equals(CurrentIndex) && TargetIndex == _oldTargetIndex) return;
 
@@ -151,7 +149,7 @@ namespace Terminus.Story.TeamCharacterProfile
                 if (float.IsNaN(CurrentIndex)) from = TargetIndex;
                 else from = CurrentIndex;
                 // Copy data, do not use the actual value
-                var to = (int) TargetIndex;
+                var to = TargetIndex;
 
                 // IsRight picks the travel direction round the loop: +1 steps toward higher
                 // indices, -1 toward lower.
@@ -174,7 +172,7 @@ namespace Terminus.Story.TeamCharacterProfile
             SetStates(obj.transform, idx - CurrentIndex);
 
             _oldCurrentIndex = CurrentIndex;
-            _oldTargetIndex = (int) TargetIndex;
+            _oldTargetIndex = TargetIndex;
         }
 
         /// <summary>
@@ -243,7 +241,7 @@ namespace Terminus.Story.TeamCharacterProfile
             // 5 cards, from 4 to 1 going right is 1 + 5 - 4 = 2.
             var distance = GetDistance(from, Mathf.RoundToInt(to), dir, GameObjects.Length);
 
-            var ease = blendSettings.Function2;
+            var ease = blendSettings.EaseFunction;
             while (elapsedTime < blendSettings.Time)
             {
                 yield return null;
