@@ -27,7 +27,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly && f.DeclaringType.Assembly != engine) continue;
-					if (f.DeclaringType.Assembly == engine ? true : (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType))
+					if (f.DeclaringType.Assembly == engine || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType))
 						list.Add(f);
 				}
 			return cache[type] = list.ToArray();
