@@ -189,8 +189,7 @@ namespace UnityEngine
 				return r;
 			}
 			if (!t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(Object).Assembly && t.IsValueType) return v;
-			var copy = t.IsValueType ? v : Activator.CreateInstance(t, true);
-			if (t.IsValueType) copy = System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v);
+			var copy = t.IsValueType ? System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v) : Activator.CreateInstance(t, true);
 			CopyFields(v, copy, map);
 			return copy;
 		}
