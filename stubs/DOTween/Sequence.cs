@@ -48,19 +48,19 @@ namespace DG.Tweening
 
         internal override void Apply(float from, float to)
         {
-            var a = from < 0 ? -1 : Eased(from) * duration;
-            var b = Eased(to) * duration;
-            if (b >= a)
+            var fromTime = from < 0 ? -1 : Eased(from) * duration;
+            var toTime = Eased(to) * duration;
+            if (toTime >= fromTime)
             {
                 foreach (var item in items.ToArray())
                 {
-                    if (item.start > b) break;
+                    if (item.start > toTime) break;
                     if (item.callback != null)
                     {
-                        if (item.start > a) item.callback();
+                        if (item.start > fromTime) item.callback();
                     }
                     else if (item.tween.active)
-                        item.tween.Goto(b - item.start);
+                        item.tween.Goto(toTime - item.start);
                 }
             }
             else
@@ -68,7 +68,7 @@ namespace DG.Tweening
                 for (var i = items.Count - 1; i >= 0; i--)
                 {
                     var tween = items[i].tween;
-                    if (tween != null && tween.active && tween.startupDone) tween.Goto(b - items[i].start);
+                    if (tween != null && tween.active && tween.startupDone) tween.Goto(toTime - items[i].start);
                 }
             }
         }
