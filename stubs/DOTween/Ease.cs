@@ -31,8 +31,8 @@ namespace DG.Tweening
         {
             if (ease == Ease.Unset) ease = Ease.OutQuad;
             if (ease == Ease.Linear) return t;
-            var family = (int) (ease - Ease.InSine) / 3;
-            switch ((int) (ease - Ease.InSine) % 3)
+            var family = (ease - Ease.InSine) / 3;
+            switch ((ease - Ease.InSine) % 3)
             {
                 case 0: return In(family, t);
                 case 1: return 1 - In(family, 1 - t);

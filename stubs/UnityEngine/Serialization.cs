@@ -128,7 +128,7 @@ namespace UnityEngine
 			var map = new Dictionary<object, object>();
 			var clone = CreateObjects(srcGo, map);
 			foreach (var pair in map.ToArray())
-				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
+				if (pair.Key is Component c) CopyFields(c, pair.Value, map);
 			clone.name = srcGo.name + "(Clone)";
 			if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
 			if (clone.activeInHierarchy) Engine.HierarchyActivityChanged(clone, true);
