@@ -27,7 +27,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly && f.DeclaringType.Assembly != engine) continue;
-					if (f.DeclaringType.Assembly == engine ? true : (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType))
+					if (f.DeclaringType.Assembly == engine || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType))
 						list.Add(f);
 				}
 			return cache[type] = list.ToArray();
@@ -128,7 +128,7 @@ namespace UnityEngine
 			var map = new Dictionary<object, object>();
 			var clone = CreateObjects(srcGo, map);
 			foreach (var pair in map.ToArray())
-				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
+				if (pair.Key is Component c) CopyFields(c, pair.Value, map);
 			clone.name = srcGo.name + "(Clone)";
 			if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
 			if (clone.activeInHierarchy) Engine.HierarchyActivityChanged(clone, true);
@@ -189,8 +189,7 @@ namespace UnityEngine
 				return r;
 			}
 			if (!t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(Object).Assembly && t.IsValueType) return v;
-			var copy = t.IsValueType ? v : Activator.CreateInstance(t, true);
-			if (t.IsValueType) copy = System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v);
+			var copy = t.IsValueType ? System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v) : Activator.CreateInstance(t, true);
 			CopyFields(v, copy, map);
 			return copy;
 		}
